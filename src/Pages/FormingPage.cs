@@ -120,7 +120,7 @@ namespace letters.Scripts.Pages
                 this._indexLetter = this._indexTask = this.OptionsProvider.FormingProgress;
             }
 
-            this.BubbleFactory.Init(this.ContainerBubbles, this.gameObject, 600, 20);
+            BubbleFactory.Init(this.ContainerBubbles, this.gameObject, 600, 20);
 
             // The builder is initialised only on the first visit; the flag is never reset, so
             // later visits reuse the existing setup.
@@ -190,7 +190,7 @@ namespace letters.Scripts.Pages
             this.PointerManipulationReporter.Manipulated -= this.OnPointerManipulation;
 
             this.ContainerParts.SetActive(false);
-            this.BubbleFactory.Clear();
+            BubbleFactory.Clear();
             LetterBuilder.Clear();
             this.StopAllCoroutines();
             base.OnNavigatedFromCompleted();

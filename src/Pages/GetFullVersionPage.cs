@@ -24,7 +24,7 @@ namespace letters.Scripts.Pages
                 this.InitPage();
             }
             base.OnNavigatedTo(arg);
-            ((Application)EntryPointBase.Current).LoadTypeBase = EntryPointBase.LoadPage.Scrolling;
+            ((Application)EntryPointBase.Current).LoadTypeBase = EntryPointBase.LoadPage.Scroll;
         }
 
         public override void OnNavigatedFrom()

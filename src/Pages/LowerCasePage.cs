@@ -75,7 +75,7 @@ namespace letters.Scripts.Pages
                 _indexTask++;
                 if (!IsSetFinished)
                 {
-                    ((global::Application)EntryPointBase.Current).AppOptions.LowerCaseProgress = _indexTask;
+                    ((Application)EntryPointBase.Current).AppOptions.LowerCaseProgress = _indexTask;
                 }
                 ProgressBar.FillProgress(_indexTask, true);
 

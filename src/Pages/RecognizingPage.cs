@@ -14,6 +14,7 @@ using NGUI.Scripts.UI;
 using UnityEngine;
 using TimeSpan = System.TimeSpan;
 using Debug = UnityEngine.Debug;
+using EasingFunction = Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 
 namespace letters.Scripts.Pages
 {

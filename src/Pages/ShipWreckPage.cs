@@ -489,7 +489,7 @@ namespace letters.Scripts.Pages
             // producing tasks.
             if (_indexTask >= _shipWreckTasksManager.GetTasksCount() && !IsSetFinished)
             {
-                NavigateToRewardsPage(TimeSpan.FromSeconds(4));
+                NavigateToRewardsPage(TimeSpan.FromSeconds(4), 6);
             }
             else
             {

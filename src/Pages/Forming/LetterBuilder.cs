@@ -8,6 +8,7 @@ using Assets.FenvilorLib.Unity3D.Timer;
 using NGUI.Scripts.UI;
 using letters.Scripts.Common;
 using UnityEngine;
+using EasingFunction = Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 
 namespace letters.Scripts.Pages.Forming
 {

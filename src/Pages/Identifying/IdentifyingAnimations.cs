@@ -6,6 +6,7 @@ using letters.Spine.Unity;
 using NGUI.Scripts.UI;
 using UnityEngine;
 using Random = UnityEngine.Random;
+using EasingFunction = Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 
 namespace letters.Scripts.Pages.Identifying
 {

@@ -3,6 +3,7 @@ using Assets.FenvilorLib.Unity3D.Animations;
 using Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 using NGUI.Scripts.UI;
 using UnityEngine;
+using EasingFunction = Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 
 namespace letters.Scripts.Pages.Identifying
 {

@@ -75,7 +75,7 @@ namespace letters.Scripts.Pages.LowerCase
                 Destroy(_animation);
             _animation = Container.gameObject.AddComponent<Storyboard>();
 
-            ((global::Application)EntryPointBase.Current).AppMediaPlayer.PlaySound("Acts/LowerCase/final_raft_animation", false);
+            ((Application)EntryPointBase.Current).AppMediaPlayer.PlaySound("Acts/LowerCase/final_raft_animation", false);
 
             // Starts from the current position, so repeated calls keep lowering the raft by 70
             // each time.

@@ -58,7 +58,7 @@ namespace letters.Scripts.Pages.LowerCase
         private IEnumerator Animate(bool backAnimation)
         {
             Movable = false;
-            ((global::Application)EntryPointBase.Current).AppMediaPlayer.PlaySound("Acts/LowerCase/timber_grab", false);
+            ((Application)EntryPointBase.Current).AppMediaPlayer.PlaySound("Acts/LowerCase/timber_grab", false);
             // Lifting raises the log 15 depth units so it draws above the others while dragged;
             // the drop lowers it by the same amount.
             if (!backAnimation)

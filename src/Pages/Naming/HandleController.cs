@@ -4,6 +4,7 @@ using Assets.FenvilorLib.Unity3D.Animations;
 using Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 using NGUI.Scripts.UI;
 using UnityEngine;
+using letters.Scripts.Service;
 
 namespace letters.Scripts.Pages.Naming
 {

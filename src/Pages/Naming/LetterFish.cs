@@ -2,6 +2,7 @@ using System;
 using Assets.FenvilorLib.Unity3D.Animations;
 using Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 using UnityEngine;
+using EasingFunction = Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 
 namespace letters.Scripts.Pages.Naming
 {

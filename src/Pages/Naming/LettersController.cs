@@ -7,6 +7,7 @@ using NGUI.Scripts.UI;
 using UnityEngine;
 using Color = UnityEngine.Color;
 using Random = UnityEngine.Random;
+using EasingFunction = Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 
 namespace letters.Scripts.Pages.Naming
 {

@@ -7,6 +7,7 @@ using Assets.FenvilorLib.Unity3D.Application;
 using NGUI.Scripts.UI;
 using UnityEngine;
 using Random = UnityEngine.Random;
+using FenvilorLib = Assets.FenvilorLib;
 
 namespace letters.Scripts.Pages.Naming
 {

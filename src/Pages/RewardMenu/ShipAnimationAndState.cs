@@ -4,6 +4,7 @@ using Assets.FenvilorLib.Unity3D.Application;
 using TimeSpan = System.TimeSpan;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using EasingFunction = Assets.FenvilorLib.Unity3D.Animations.EasingFunction;
 
 namespace letters.Scripts.Pages.RewardMenu
 {

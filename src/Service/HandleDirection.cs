@@ -1,0 +1,9 @@
+namespace letters.Scripts.Service
+{
+    public enum HandleDirection
+    {
+        ToLeft,
+        ToRight,
+        ToCenter
+    }
+}

@@ -1,0 +1,9 @@
+namespace letters.Scripts.TasksManagers
+{
+    public enum SoundType
+    {
+        letterNames,
+        letterSounds,
+        Pictures
+    }
+}

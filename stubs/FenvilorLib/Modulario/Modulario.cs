@@ -1,0 +1,40 @@
+// Replacement of the maker's framework: the Modulario side of an activity (a module the host app
+// runs as exercises), and a stand-in for that host: Open hands a page its tasks manager and shows
+// it; CompleteExercise prints the exercise and goes back to where it was opened from.
+using System.Collections.Generic;
+using Assets.FenvilorLib.Unity3D.Application;
+using Assets.FenvilorLib.Unity3D.NGUI.Pages;
+using Boomlagoon.JSON;
+using UnityEngine;
+using UnityEngine.StandIn;
+
+namespace Assets.FenvilorLib.Unity3D.Modulario
+{
+    // A page the host can run with a tasks manager.
+    public interface IModule
+    {
+        void SetTasksManager(TasksManagerBase tasksManager);
+    }
+
+    public abstract class ModuleStarterBase : ScriptableObject
+    {
+        // The content bundles the module needs for an exercise; null for none.
+        public abstract List<string> GetModuleAssetBundles(string appName, string exerciseName, JSONObject parameters);
+    }
+
+    public static class ModularioHost
+    {
+        public static void Open(PageBase page, TasksManagerBase manager)
+        {
+            ((IModule)page).SetTasksManager(manager);
+            manager.SetPageBase(page);
+            EntryPointBase.NavigationController.NavitageTo(page);
+        }
+
+        public static void CompleteExercise(TasksManagerBase manager)
+        {
+            Engine.Print("exercise completed: " + manager.name);
+            EntryPointBase.NavigationController.GoBack();
+        }
+    }
+}
