@@ -23,6 +23,11 @@ namespace example
         public void Start()
         {
             Engine.Reset();
+            // The framework's statics as a new process has them.
+            EntryPointBase.Current = null;
+            EntryPointBase.NavigationController = null;
+            EntryPointBase.ResourcesLoader = null;
+            EntryPointBase.Loading = null;
             _exceptionsShown = 0;
             App = Scene.Build();
             Wait(1.5f);

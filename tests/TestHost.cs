@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Assets.FenvilorLib.Unity3D.MoreGames;
+using Assets.FenvilorLib.Unity3D.NGUI.FullVersionHelper;
 using example;
 using UnityEngine.StandIn;
 using Xunit;
@@ -10,17 +12,25 @@ using Xunit;
 
 namespace tests
 {
-    // The game started through the host, on its own options folder, with the printed lines kept.
+    // The game started through the host on its own options folder, with the printed lines kept.
+    // `before` runs ahead of the start, with PlayerPrefs already on that folder.
     public class TestHost : Host
     {
         public readonly List<string> Lines = new List<string>();
 
-        public TestHost(Action<string> prefs = null)
+        public TestHost(Action before = null)
         {
             var folder = Path.Combine(Path.GetTempPath(), "letters-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("LETTERS_PREFS_DIR", folder);
-            UnityEngine.Random.InitState(1);
+            FullVersionHelperBase.SetPaidForTest(false);
+            NewsHelper.NewsForTest = null;
             Engine.Output = Lines.Add;
+            Engine.Reset();
+            if (before != null)
+            {
+                before();
+            }
+            UnityEngine.Random.InitState(1);
             Start();
         }
 
@@ -35,6 +45,12 @@ namespace tests
         public bool Saw(string text)
         {
             return Lines.Any(l => l.Contains(text));
+        }
+
+        // The lines printed since the mark.
+        public List<string> Since(int mark)
+        {
+            return Lines.Skip(mark).ToList();
         }
 
         public void NoErrors()
