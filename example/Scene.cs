@@ -93,7 +93,10 @@ namespace example
             var page = Page<T>(name, bundle);
             page.RewardsPage = rewards;
             page.HomeButton = Child(page.gameObject, "HomeButton", -900, 650);
-            page.HomeButton.AddComponent<UISprite>().spriteName = "home_button";
+            var texture = page.HomeButton.AddComponent<ChangeTextureButtons>();
+            texture.TextureObj = Widget<UITexture>(page.HomeButton, "HomeButtonTexture", 0, 0, 150, 150, 20);
+            texture.PathNormal = "Images/Buttons/home_1";
+            texture.PathPressed = "Images/Buttons/home_2";
             return page;
         }
 
@@ -175,7 +178,7 @@ namespace example
         private static GameObject Popup(string name)
         {
             var prefab = Engine.Prefab(name);
-            var popup = prefab.AddComponent<SimpleImagePopUp>();
+            var popup = prefab.AddComponent<CustomImagePopup>();
             popup.PopUpWidget = Widget<UITexture>(prefab, name + "Image", 0, 0, 1200, 800, 50).gameObject;
             popup.YesButton = Widget<UISprite>(prefab, name + "Yes", 250, -300, 200, 200, 51).gameObject;
             popup.YesButton.AddComponent<UIButtonLockable>();

@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public bool isPlaying => _playing && clip != null && (loop || Time.time < _start + clip.length);
 
-        public float time => isPlaying ? (Time.time - _start) % clip.length : 0;
-
         public void Play()
         {
             if (clip == null)
@@ -36,14 +34,6 @@ namespace UnityEngine
         public void Stop()
         {
             _playing = false;
-        }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
-        {
-            if (oneShot != null)
-            {
-                Engine.Print("sound: " + oneShot.name);
-            }
         }
     }
 }

@@ -5,11 +5,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 
     public static partial class Input
@@ -25,7 +21,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => button == 0 && FrameDown;
         public static bool GetMouseButtonUp(int button) => button == 0 && FrameUp;
         public static bool GetKeyDown(KeyCode key) => FrameKeys.Contains(key);
-        public static bool GetKey(KeyCode key) => FrameKeys.Contains(key);
 
         // At the start of a frame: the presses and releases since the last frame become this frame's.
         internal static void BeginFrame()

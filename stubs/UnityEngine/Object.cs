@@ -12,13 +12,22 @@ namespace UnityEngine
         private string _name;
         internal bool Destroyed;
 
+        // A component's name is its object's name.
         public string name
         {
-            get { return this is Component c && !ReferenceEquals(c.GameObjectRaw, null) ? c.GameObjectRaw._nameRaw : _name; }
-            set { if (this is Component c && !ReferenceEquals(c.GameObjectRaw, null)) c.GameObjectRaw._nameRaw = value; else _name = value; }
+            get { return this is Component c && c.GameObjectRaw is GameObject go ? go.name : _name; }
+            set
+            {
+                if (this is Component c && c.GameObjectRaw is GameObject go)
+                {
+                    go.name = value;
+                }
+                else
+                {
+                    _name = value;
+                }
+            }
         }
-
-        internal string _nameRaw { get { return _name; } set { _name = value; } }
 
         private static bool IsNull(Object o)
         {
@@ -63,11 +72,6 @@ namespace UnityEngine
             }
         }
 
-        public static void Destroy(Object obj, float delay)
-        {
-            Destroy(obj);
-        }
-
         public static void DestroyObject(Object obj)
         {
             Destroy(obj);
@@ -101,11 +105,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)Cloner.Clone(original, parent);
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null);
         }
     }
 
@@ -153,9 +152,6 @@ namespace UnityEngine
             {
                 root.transform.SetParent(parent, false);
             }
-            root.transform.localPosition = source.transform.localPosition;
-            root.transform.localRotation = source.transform.localRotation;
-            root.transform.localScale = source.transform.localScale;
             root.SetActive(source.activeSelf);
             return map[original];
         }

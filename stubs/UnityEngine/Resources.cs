@@ -38,11 +38,6 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Object> _cache = new Dictionary<string, Object>();
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(GameObject));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
@@ -85,11 +80,6 @@ namespace UnityEngine
             var asset = (Object)Activator.CreateInstance(kind, true);
             asset.name = last;
             return asset;
-        }
-
-        public static T GetBuiltinResource<T>(string path) where T : Object
-        {
-            return Load<T>(path);
         }
 
         public static Object GetBuiltinResource(Type type, string path)
