@@ -390,6 +390,7 @@ namespace letters.Scripts.Pages
                 {
                     Animations.ContainerAnimation(true, CheckPrefix(_question), _wordDirection, () =>
                     {
+                        LockAndUnlockRepeatButton("Acts/Identifying/Finds/find_" + _question);
                         if (!OptionsProvider.IsBabyMode)
                         {
                             MediaPlayer.PlaySound("Acts/Identifying/Finds/find_" + _question, false);

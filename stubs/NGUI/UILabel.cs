@@ -41,7 +41,8 @@ namespace NGUI.Scripts.UI
 
         internal override string Shows
         {
-            get { return "\"" + _text + "\""; }
+            // The feedback colours of the game (a found or a wrong letter) are named.
+            get { return "\"" + _text + "\"" + (color == Color.green ? " green" : color == Color.red ? " red" : ""); }
         }
     }
 }
