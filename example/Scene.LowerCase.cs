@@ -32,12 +32,14 @@ namespace example
             // The raft moves; the logs' container rides on it, at the world origin while the raft
             // waits at its start point (-352, -235), so spots and spawn points read as world points.
             page.RaftAnimation = Child<RaftAnimation>(go, "RaftAnimation");
-            page.RaftAnimation.Container = Widget<UISprite>(go, "Raft", -352, -235, 800, 200, -26).gameObject;
+            page.RaftAnimation.Container = Child(go, "RaftContainer", -352, -235);
             page.ContainerParts = Child(page.RaftAnimation.Container, "ContainerParts", 352, 235).transform;
+            Widget<UISprite>(page.ContainerParts.gameObject, "Raft", -520, -250, 760, 160, -26);
             page.Cat = Child<LowerCaseCat>(page.RaftAnimation.Container, "Cat");
             page.Cat.Cat = page.Cat.gameObject.AddComponent<SkeletonAnimation>();
 
-            // Each spot shows its letter above and below it.
+            // Each spot shows its letter above and below it (none in baby mode): a log dropped
+            // within 80 of the spot's centre, between the two, is fixed there.
             page.RaftController = Child<RaftController>(go, "RaftController");
             page.RaftController.TopLettersSprites = new UISprite[5];
             page.RaftController.BottomLettersSprites = new UISprite[5];
@@ -45,8 +47,8 @@ namespace example
             for (var i = 0; i < 5; i++)
             {
                 var parts = page.ContainerParts.gameObject;
-                page.RaftController.TopLettersSprites[i] = Widget<UISprite>(parts, "Spot" + (i + 1) + "Top", spots[i], -150, 80, 80);
-                page.RaftController.BottomLettersSprites[i] = Widget<UISprite>(parts, "Spot" + (i + 1) + "Bottom", spots[i], -350, 80, 80);
+                page.RaftController.TopLettersSprites[i] = Widget<UISprite>(parts, "Spot" + (i + 1) + "Top", spots[i], -200, 80, 80);
+                page.RaftController.BottomLettersSprites[i] = Widget<UISprite>(parts, "Spot" + (i + 1) + "Bottom", spots[i], -300, 80, 80);
             }
 
             // A log: its body sprite and collider on the root, its letter twice on its ends.
