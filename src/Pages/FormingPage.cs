@@ -130,10 +130,10 @@ namespace letters.Scripts.Pages
                 LetterBuilder.Init(this.ContainerParts, this.PlayLetterButton, this.gameObject, this._formingTasksManager.LettersPath);
             }
             this._letter = this._lettersList[this._indexLetter];
-            this.SetButtonsVisible(false);
             this.MediaPlayer.PlayUnderwaterSound();
 
             this.PrepareNewLevel();
+            this.SetButtonsVisible(false);
             this.GenerateParts();
             this.ContainerParts.SetActive(true);
         }

@@ -50,14 +50,18 @@ namespace Assets.FenvilorLib.Unity3D.Modulario
             CompleteExercise();
         }
 
-        // Shows the page's home buttons and makes them go back.
+        // Shows the page's navigation buttons and makes the plain ones (home buttons) go back; one
+        // that is already a button (Forming's Next/Prev) has its own clicks.
         public virtual void SetNavigationButtons(GameObject[] navigationButtons, Scene scene,
             Position homeButtonPosition = Position.LeftTop)
         {
             foreach (var button in navigationButtons)
             {
                 button.SetActive(true);
-                WireHome(button.GetComponent<UIButtonSimpleBase>() ?? button.AddComponent<UIButtonSimpleBase>());
+                if (button.GetComponent<UIButtonSimpleBase>() == null)
+                {
+                    WireHome(button.AddComponent<UIButtonSimpleBase>());
+                }
             }
         }
 
