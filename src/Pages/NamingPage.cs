@@ -155,7 +155,8 @@ namespace letters.Scripts.Pages
             MediaPlayer.PlayUnderwaterSound();
 
             ActivityPanel.SetActive(true);
-            HomeButton.SetActive(true);
+            // Shown as the preloader's was: an exercise hides both and has its own home button.
+            HomeButton.SetActive(PreloaderHomeButton.activeSelf);
             LettersController.gameObject.SetActive(false);
 
             CreateUnderwaterBackground();
