@@ -58,7 +58,9 @@ namespace example
             letters.SmallLetterButton = letters.SmallLetter.gameObject.AddComponent<UIButtonSimple>();
             page.LettersController = letters;
 
-            var handle = Widget<UISprite>(activity, "Handle", 700, -500, 150, 300, 6).gameObject.AddComponent<HandleController>();
+            var handleSprite = Widget<UISprite>(activity, "Handle", 700, -500, 150, 300, 6);
+            handleSprite.spriteName = "handle";
+            var handle = handleSprite.gameObject.AddComponent<HandleController>();
             handle.BoxCollider = handle.gameObject.AddComponent<BoxCollider>();
             handle.BoxCollider.size = new Vector3(150, 300, 1);
             handle.GhostObject = Child(handle.gameObject, "GhostHandle").transform;
