@@ -47,6 +47,11 @@ namespace example
                     Wait(Number(words[1]));
                     break;
                 case "open/2":
+                    // The activity's own tasks manager again, after an exercise.
+                    if (Scene.Standalone.ContainsKey(words[1]))
+                    {
+                        ((IModule)Scene.Pages[words[1]]).SetTasksManager(Scene.Standalone[words[1]]);
+                    }
                     EntryPointBase.NavigationController.NavitageTo(Scene.Pages[words[1]]);
                     Wait(0.1f);
                     break;

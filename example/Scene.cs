@@ -26,6 +26,8 @@ namespace example
         // The pages by name, and the tasks managers that the host can open an activity with.
         public static readonly Dictionary<string, PageBase> Pages = new Dictionary<string, PageBase>();
         public static readonly Dictionary<string, TasksManagerBase> Managers = new Dictionary<string, TasksManagerBase>();
+        // Each activity's own tasks manager, which the scene gives it.
+        public static readonly Dictionary<string, TasksManagerBase> Standalone = new Dictionary<string, TasksManagerBase>();
 
         private static StreamingAssetsLoader _loader;
 
@@ -35,6 +37,7 @@ namespace example
         {
             Pages.Clear();
             Managers.Clear();
+            Standalone.Clear();
             new GameObject("Main Camera").AddComponent<Camera>();
 
             var appObject = new GameObject("Application");
@@ -60,6 +63,10 @@ namespace example
             BuildShipWreckPage(Activity<ShipWreckPage>("ShipWreckPage", "ship_wreck", rewards));
             BuildDolphinPage(Activity<DolphinPage>("DolphinPage", "dolphin", rewards));
 
+            foreach (var page in Pages.Values.OfType<LettersGamePageBase>())
+            {
+                Standalone[page.name] = page.LettersGameTasksManager;
+            }
             appObject.SetActive(true);
             return app;
         }

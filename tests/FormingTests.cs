@@ -24,7 +24,8 @@ namespace tests
         {
             var piece = Top;
             Vector2 from = piece.transform.localPosition;
-            var to = piece.TargetPosition + (from - piece.TargetPosition).normalized * missBy;
+            var away = from - piece.TargetPosition;
+            var to = piece.TargetPosition + away * (missBy / (float)System.Math.Sqrt(away.x * away.x + away.y * away.y + 1e-6f));
             game.Drag(OnScreen(from), OnScreen(to));
         }
 

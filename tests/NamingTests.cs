@@ -118,7 +118,7 @@ namespace tests
             Swipe(game, 3);
             Assert.True(game.Saw("event: baby_mode_activity_started"));
             Assert.True(game.Saw("page: RewardsPage"));
-            Assert.True(PlayerPrefs.HasKey("ShipProgress0"));
+            Assert.Equal(0, PlayerPrefs.GetInt("ShipProgress0", -1));
             game.NoErrors();
         }
 
