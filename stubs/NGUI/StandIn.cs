@@ -82,9 +82,10 @@ namespace NGUI.StandIn
             return false;
         }
 
+        // At its screen position, in pixels from the bottom left as the host's drag takes them.
         private static string Line(UIWidget w)
         {
-            var p = w.transform.position;
+            var p = w.transform.position + new Vector3(Screen.width / 2f, Screen.height / 2f);
             return string.Format("{0} ({1}, {2}) depth {3} {4}", w.name, Mathf.RoundToInt(p.x),
                 Mathf.RoundToInt(p.y), w.depth, w.Shows).TrimEnd();
         }
