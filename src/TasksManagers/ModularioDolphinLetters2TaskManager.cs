@@ -26,6 +26,7 @@ namespace letters.Scripts.TasksManagers
 
             var tasks = Tasks.Pop();
             answers.AddRange(tasks.CorrectAnswers);
+            answers.AddRange(tasks.IncorrectAnswers);
             
             Questions = new List<string>();
             Questions.AddRange(tasks.CorrectAnswers);

@@ -16,9 +16,14 @@ namespace letters.Scripts.TasksManagers
     {
         public List<DolphinTasks> Tasks = new List<DolphinTasks>();
 
+        private void OnEnable()
+        {
+            IsNumbers = true;
+        }
+
         /// <summary>
-        /// countPair is ignored; each call takes a task with Pop, and the task's IncorrectAnswers
-        /// are never used.
+        /// countPair is ignored; each call takes a task with Pop: its correct answers, then its
+        /// incorrect ones.
         /// </summary>
         public override List<string> GetAnswers(int countPair)
         {
@@ -26,6 +31,7 @@ namespace letters.Scripts.TasksManagers
 
             var tasks = Tasks.Pop();
             answers.AddRange(tasks.CorrectAnswers);
+            answers.AddRange(tasks.IncorrectAnswers);
             
             Questions = new List<string>();
             Questions.AddRange(tasks.CorrectAnswers);

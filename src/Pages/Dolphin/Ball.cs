@@ -20,6 +20,7 @@ namespace letters.Scripts.Pages.Dolphin
         {
             Label.text = letter;
             Shadow.SetActive(true);
+            ObjShift.transform.localPosition = Vector3.zero;
         }
 
         private void OnClick()
