@@ -78,14 +78,16 @@ namespace example
             letters.Tasks = new List<RecognizingTask>
             {
                 new RecognizingTask { CorrectAnswer = "m", IncorrectAnswers = new List<string> { "n", "w" } },
-                new RecognizingTask { CorrectAnswer = "b", IncorrectAnswers = new List<string> { "d", "p" } }
+                new RecognizingTask { CorrectAnswer = "b", IncorrectAnswers = new List<string> { "d", "p" } },
+                new RecognizingTask { CorrectAnswer = "s", IncorrectAnswers = new List<string> { "z", "c" } }
             };
             var numbers = Manager<ModularioRecognizingNumbersTaskManager>("ModularioRecognizingNumbers");
             numbers.IsNumbers = true;
             numbers.Tasks = new List<RecognizingTask>
             {
                 new RecognizingTask { CorrectAnswer = "3", IncorrectAnswers = new List<string> { "5", "8" } },
-                new RecognizingTask { CorrectAnswer = "7", IncorrectAnswers = new List<string> { "1", "4" } }
+                new RecognizingTask { CorrectAnswer = "7", IncorrectAnswers = new List<string> { "1", "4" } },
+                new RecognizingTask { CorrectAnswer = "6", IncorrectAnswers = new List<string> { "9", "2" } }
             };
         }
     }
