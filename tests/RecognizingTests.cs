@@ -49,6 +49,8 @@ namespace tests
             game.NoErrors();
         }
 
+        private static string Item(int n) => Page.ProgressBar.transform.Find("ProgressItem" + n).GetComponent<UISprite>().spriteName;
+
         private static int Count(TestHost game, string text) => game.Lines.Count(l => l.Contains(text));
 
         [Fact]
@@ -58,6 +60,7 @@ namespace tests
             PlayUntil(game, "page: RewardsPage");
             Assert.True(game.Saw("Catches/catch_a") && game.Saw("Catches/catch_b") && game.Saw("Catches/catch_c"));
             Assert.Equal(0, PlayerPrefs.GetInt("RecognizingProgress", -1));
+            Assert.Equal(0, PlayerPrefs.GetInt("IsSameActivity", -1));
         }
 
         [Fact]
@@ -103,8 +106,8 @@ namespace tests
             Assert.Equal(1, PlayerPrefs.GetInt("RecognizingProgress", 0));
             game.Do("tap HomeButton", "wait 3", "open RecognizingPage", "wait 12");
             Assert.Equal("b", Page.LabelName.text);
-            Assert.Equal("progress_item_full", Page.ProgressBar.transform.Find("ProgressItem1").GetComponent<UISprite>().spriteName);
-            Assert.Equal("progress_item_empty", Page.ProgressBar.transform.Find("ProgressItem2").GetComponent<UISprite>().spriteName);
+            Assert.Equal("progress_item_full", Item(1));
+            Assert.Equal("progress_item_empty", Item(2));
         }
 
         [Fact]
@@ -128,6 +131,8 @@ namespace tests
             var game = Open("ModularioRecognizing");
             Assert.False(Page.HomeButton.activeSelf);
             Assert.Equal("m", Page.LabelName.text);
+            PlayUntil(game, "Catches/catch_b");
+            Assert.Equal("progress_item_full", Item(1));
             PlayUntil(game, "exercise completed: ModularioRecognizing");
             Assert.False(game.Saw("page: RewardsPage"));
         }

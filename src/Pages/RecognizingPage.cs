@@ -116,9 +116,9 @@ namespace letters.Scripts.Pages
             if (!IsSetFinished)
             {
                 _indexCorrectAnswer = OptionsProvider.RecognizingProgress;
-                // Each saved completed round is counted as three progress steps. This matches the
-                // FillProgress divisor in CorrectFish, which is tasks count * 3.
-                _progressBarCounter = _indexCorrectAnswer*3;
+                // Each saved completed round is counted as one progress step per catch. This matches
+                // the FillProgress divisor in CorrectFish, which is tasks count * catches per round.
+                _progressBarCounter = _indexCorrectAnswer*_amountFishesPrize;
             }
             else
             {
@@ -667,7 +667,7 @@ namespace letters.Scripts.Pages
 
                 if (!IsSetFinished)
                 {
-                    ProgressBar.FillProgress(_progressBarCounter / ((float)_amountCorrectAnswerCicle * 3), true);
+                    ProgressBar.FillProgress(_progressBarCounter / ((float)_amountCorrectAnswerCicle * _amountFishesPrize), true);
                 }
 
                 if (_indexFishesPrize == _amountFishesPrize)
