@@ -108,7 +108,7 @@ namespace tests
             Assert.All(Page.BallController.Balls, b => Assert.Equal(Vector3.zero, b.ObjShift.transform.localPosition));
             game.Start();
             game.Do("open DolphinPage", "wait 8", "look");
-            Assert.True(game.Saw("ProgressItem1 (-80, 680) depth 10 sprite progress_item_full"));
+            Assert.True(game.Saw("ProgressItem1 (944, 1448) depth 10 sprite progress_item_full"));
             TapAsked(game, 4);
             Assert.True(game.Saw("page: RewardsPage"));
             game.NoErrors();

@@ -95,7 +95,7 @@ namespace tests
             Assert.True(game.Saw("sound: LettersNames/A"));
             PlayUntil(game, "page: RewardsPage");
             Assert.False(game.Saw("Corrects/") || game.Saw("Wrongs/"));
-            Assert.True(PlayerPrefs.HasKey("ShipProgress0"));
+            Assert.Equal(0, PlayerPrefs.GetInt("ShipProgress0", -1));
         }
 
         [Fact]
@@ -121,7 +121,7 @@ namespace tests
             }
             game.Do("wait 5");
             Assert.Equal("a", Page.LabelName.text);
-            Assert.False(game.Saw("page: RewardsPage") || PlayerPrefs.HasKey("RecognizingProgress"));
+            Assert.False(game.Saw("page: RewardsPage") || PlayerPrefs.GetInt("RecognizingProgress", -1) != -1);
             game.NoErrors();
         }
 
