@@ -385,7 +385,7 @@ namespace letters.Scripts.Pages
 
             for (var i = 0; i < Coins.Count; i++)
             {
-                var coinTransform = enableCoinsTransforms[i];
+                var coinTransform = enableCoinsTransforms[0];
                 Coins[i].View.spriteName = _answersList[i].ToUpper();
                 Coins[i].Letter = _answersList[i];
                 Coins[i].gameObject.SetActive(true);
