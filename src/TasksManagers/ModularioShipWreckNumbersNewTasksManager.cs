@@ -15,6 +15,11 @@ namespace letters.Scripts.TasksManagers
     {
         public ShipWreckTask Task;
 
+        private void OnEnable()
+        {
+            IsNumbers = true;
+        }
+
         public override List<string> GetAnswersList(int taskIndex)
         {
             // Returns the asset's own list rather than a copy, so a caller that changes it changes

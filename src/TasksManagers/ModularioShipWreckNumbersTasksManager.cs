@@ -14,6 +14,11 @@ namespace letters.Scripts.TasksManagers
     {
         public List<ShipWreckTask> Tasks;
 
+        private void OnEnable()
+        {
+            IsNumbers = true;
+        }
+
         public override List<string> GetAnswersList(int taskIndex)
         {
             // taskIndex must be in range 0 to Tasks.Count - 1, or the list indexer throws.
