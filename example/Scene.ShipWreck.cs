@@ -1,7 +1,9 @@
 // The ShipWreck page: four coins in the dark wreck (upper half), the flashlight that lights them
 // (a 200x200 handle; a coin within 330 of it on both axes is lit), the trunk at the bottom (a coin
 // released below y = -250 is dropped into it) with the row of coins found above it, and the sea
-// animals and bubbles. Positions are world units (screen pixels - (1024, 768)).
+// animals and bubbles. Positions are world units (screen pixels - (1024, 768)). To play: drag the
+// flashlight 250 below a coin, then drag the coin into the trunk; a touch on a coin while a hand
+// hint plays only stops the hint.
 using System.Collections.Generic;
 using Assets.FenvilorLib.Unity3D.HandHint.Drag;
 using Assets.FenvilorLib.Unity3D.NGUI.Input;
