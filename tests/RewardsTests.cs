@@ -96,5 +96,24 @@ namespace tests
             game.Do("tap BabyModePromoPopupYes");
             Assert.Null(Engine.Find("BabyModePromoPopupYes"));
         }
+
+        [Fact]
+        public void DolphinRackLoopsItsThreeWaterFrames()
+        {
+            var game = new TestHost();
+            game.Do("open DolphinPage", "wait 1.5");
+            var front = Engine.Find("RackWaterFront").GetComponent<UISprite>();
+            var frames = new System.Collections.Generic.List<string>();
+            for (var i = 0; i < 4; i++)
+            {
+                frames.Add(front.spriteName);
+                game.Wait(0.5f);
+            }
+            Assert.Equal(4, frames.Count);
+            Assert.Equal(frames[0], frames[3]);
+            Assert.Equal(3, frames.Distinct().Count());
+            Assert.StartsWith("cut_rack_water_front_", frames[0]);
+            Assert.Equal(front.spriteName.Replace("front", "behind"), Engine.Find("RackWaterBehind").GetComponent<UISprite>().spriteName);
+        }
     }
 }

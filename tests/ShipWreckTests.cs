@@ -101,7 +101,7 @@ namespace tests
             PlayTask(game, Page.Coins.AsEnumerable().Reverse().ToList());
             Assert.DoesNotContain("Acts/ShipWreck/Ship/ship_7", Sounds(game));
             game.Wait(4);
-            Assert.True(game.Saw("page: RewardsPage") && PlayerPrefs.HasKey("ShipProgress0"));
+            Assert.True(game.Saw("page: RewardsPage") && PlayerPrefs.GetInt("ShipProgress0", -1) == 0);
             game.NoErrors();
         }
 
