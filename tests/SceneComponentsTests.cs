@@ -10,7 +10,7 @@ using Xunit;
 namespace tests
 {
     // The components that the scene holds and no code calls: reward parts, the pier, and widgets.
-    public class RewardsTests
+    public class SceneComponentsTests
     {
         [Fact]
         public void RewardPartsAreSetDraggedAndPlaced()
@@ -114,6 +114,26 @@ namespace tests
             Assert.Equal(3, frames.Distinct().Count());
             Assert.StartsWith("cut_rack_water_front_", frames[0]);
             Assert.Equal(front.spriteName.Replace("front", "behind"), Engine.Find("RackWaterBehind").GetComponent<UISprite>().spriteName);
+        }
+
+        [Fact]
+        public void ShipWreckAnimalsMove()
+        {
+            var game = new TestHost();
+            game.Do("open ShipWreckPage", "wait 1.5");
+            var names = new[] { "Crab", "Seahorse", "Turtle", "Jellyfish1", "Fish1" };
+            var animals = Engine.Find("Animals").transform;
+            var before = names.Select(n => animals.Find(n).position).ToList();
+            var moved = new bool[names.Length];
+            for (var second = 0; second < 20; second++)
+            {
+                game.Wait(1);
+                for (var i = 0; i < names.Length; i++)
+                {
+                    moved[i] |= animals.Find(names[i]).position != before[i];
+                }
+            }
+            Assert.All(moved, Assert.True);
         }
     }
 }
