@@ -60,8 +60,7 @@ namespace example
                     Wait(0.1f);
                     break;
                 case "tap/2":
-                    Touch.Tap(Find(words[1]));
-                    Wait(0.1f);
+                    Tap(Find(words[1]));
                     break;
                 case "swipe/3":
                     Touch.Swipe(Find(words[1]), Number(words[2]));
@@ -87,6 +86,16 @@ namespace example
         {
             Engine.Run(seconds);
             ShowExceptions();
+        }
+
+        // A finger on an object: the touch that the engine reads, and NGUI's messages to the object.
+        public void Tap(GameObject target)
+        {
+            Engine.SetMouse((Vector2)target.transform.position + new Vector2(Screen.width / 2f, Screen.height / 2f), true);
+            Touch.Tap(target);
+            Engine.Step();
+            Engine.ReleaseMouse();
+            Wait(0.1f);
         }
 
         // A finger across the screen, in pixels: down, ten moves, up.
