@@ -56,7 +56,7 @@ namespace example
                     Wait(0.1f);
                     break;
                 case "open/3":
-                    ModularioHost.Open(Scene.Pages[words[1]], Scene.Managers[words[2]]);
+                    ModularioHost.Open(Scene.Pages[words[1]], Scene.Managers[words[2]], Scene.Starter);
                     Wait(0.1f);
                     break;
                 case "tap/2":

@@ -12,6 +12,7 @@ using Assets.FenvilorLib.Unity3D.Pages;
 using letters.Scripts;
 using letters.Scripts.Pages;
 using letters.Scripts.Pages.StartMenu;
+using letters.Scripts.TasksManagers;
 using letters.Spine.Unity;
 using NGUI.Scripts.Internal;
 using NGUI.Scripts.UI;
@@ -29,6 +30,9 @@ namespace example
         // Each activity's own tasks manager, which the scene gives it.
         public static readonly Dictionary<string, TasksManagerBase> Standalone = new Dictionary<string, TasksManagerBase>();
 
+        // The module's starter, which the host app asks for an exercise's bundles.
+        public static ModuleStarter Starter;
+
         private static StreamingAssetsLoader _loader;
 
         // Builds the scene on a reset engine and starts the application (Awake; Start runs with the
@@ -38,6 +42,7 @@ namespace example
             Pages.Clear();
             Managers.Clear();
             Standalone.Clear();
+            Starter = ScriptableObject.CreateInstance<ModuleStarter>();
             new GameObject("Main Camera").AddComponent<Camera>();
 
             var appObject = new GameObject("Application");

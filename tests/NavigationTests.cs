@@ -86,5 +86,15 @@ namespace tests
             }
             Assert.True(seen[0] && seen[1]);
         }
+
+        [Fact]
+        public void AnExerciseLoadsNoBundlesOfTheModuleBesideThePagesOwn()
+        {
+            var game = new TestHost();
+            var mark = game.Lines.Count;
+            game.Do("open NamingPage ModularioNaming");
+            Assert.Equal(new[] { "bundle loaded: naming" }, game.Since(mark).Where(l => l.Contains("bundle loaded")).Select(l => l.Substring(10)));
+            game.NoErrors();
+        }
     }
 }

@@ -1,9 +1,10 @@
 // Replacement of the maker's framework: the Modulario side of an activity (a module the host app
-// runs as exercises), and a stand-in for that host: Open hands a page its tasks manager and shows
-// it; CompleteExercise prints the exercise and goes back to where it was opened from.
+// runs as exercises), and a stand-in for that host: Open loads the bundles that the module's
+// starter asks for, hands the page its tasks manager and shows it; CompleteExercise prints the exercise and goes back to where it was opened from.
 using System.Collections.Generic;
 using Assets.FenvilorLib.Unity3D.Application;
 using Assets.FenvilorLib.Unity3D.NGUI.Pages;
+using Assets.FenvilorLib.Unity3D.Pages.ResourcesLoader;
 using Boomlagoon.JSON;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -24,8 +25,13 @@ namespace Assets.FenvilorLib.Unity3D.Modulario
 
     public static class ModularioHost
     {
-        public static void Open(PageBase page, TasksManagerBase manager)
+        public static void Open(PageBase page, TasksManagerBase manager, ModuleStarterBase starter)
         {
+            var bundles = starter.GetModuleAssetBundles("letters", manager.name, new JSONObject());
+            if (bundles != null)
+            {
+                ((ResourcesLoaderStreamingAssets)EntryPointBase.ResourcesLoader).LoadBundles(bundles, false);
+            }
             ((IModule)page).SetTasksManager(manager);
             manager.SetPageBase(page);
             EntryPointBase.NavigationController.NavitageTo(page);
