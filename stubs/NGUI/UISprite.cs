@@ -5,24 +5,13 @@ namespace NGUI.Scripts.UI
 {
     public class UISprite : UIWidget
     {
-        private UIAtlas _atlas;
-        private string _spriteName;
+        public UIAtlas atlas { get; set; }
 
-        public UIAtlas atlas
-        {
-            get { return _atlas; }
-            set { _atlas = value; }
-        }
-
-        public string spriteName
-        {
-            get { return _spriteName; }
-            set { _spriteName = value; }
-        }
+        public string spriteName { get; set; }
 
         internal override string Shows
         {
-            get { return string.IsNullOrEmpty(_spriteName) ? "" : "sprite " + _spriteName; }
+            get { return string.IsNullOrEmpty(spriteName) ? "" : "sprite " + spriteName; }
         }
     }
 }

@@ -9,9 +9,6 @@ namespace NGUI.Scripts.Internal
     {
         internal static readonly List<UIWidget> All = new List<UIWidget>();
 
-        private int _width = 100;
-        private int _height = 100;
-        private int _depth;
         private Color _color = Color.white;
 
         public UIWidget()
@@ -19,23 +16,11 @@ namespace NGUI.Scripts.Internal
             All.Add(this);
         }
 
-        public virtual int width
-        {
-            get { return _width; }
-            set { _width = value; }
-        }
+        public virtual int width { get; set; } = 100;
 
-        public virtual int height
-        {
-            get { return _height; }
-            set { _height = value; }
-        }
+        public virtual int height { get; set; } = 100;
 
-        public int depth
-        {
-            get { return _depth; }
-            set { _depth = value; }
-        }
+        public int depth { get; set; }
 
         public Color color
         {
