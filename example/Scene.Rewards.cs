@@ -1,5 +1,7 @@
-using System.Collections.Generic;
-using Assets.FenvilorLib.Unity3D.NGUI.Pages;
+using Assets.FenvilorLib.Unity3D.NGUI.Input;
+using Assets.FenvilorLib.Unity3D.NGUI.Layout;
+using Assets.FenvilorLib.Unity3D.Pages;
+using letters.Scripts.Pages;
 using letters.Scripts.Pages.RewardMenu;
 using letters.Scripts.Pages.Rewards;
 using NGUI.Scripts.Internal;
@@ -11,28 +13,32 @@ namespace example
 {
     public static partial class Scene
     {
-        // The rewards page: the reward parts the child places, and the pier with its ship.
-        static partial void BuildRewardsPage(PageBase page)
+        // The rewards page: the ship's parts the child places, one per activity, each from its
+        // start place below to its place on the ship above; the pier with its ship; the pointer
+        // reporter and scaler; the home button.
+        static partial void BuildRewardsPage(RewardsPage page)
         {
-            var parts = Child<RewardParts>(page.gameObject, "RewardParts");
-            for (var i = 1; i <= 3; i++)
+            var go = page.gameObject;
+            var parts = page.RewardParts = Child<RewardParts>(go, "RewardParts");
+            for (var i = 1; i <= 7; i++)
             {
                 var part = Child<RewardPart>(parts.gameObject, "RewardPart" + i);
-                part.View = Widget<UITexture>(part.gameObject, "RewardPartView" + i, 0, 0, 300, 200, 10 + i);
+                part.View = Widget<UITexture>(part.gameObject, "RewardPartView" + i, 0, 0, 200, 150, 10 + i);
                 part.View.gameObject.AddComponent<RewardPartLoader>().PathTexture = "Images/Rewards/part_" + i;
                 part.BoxCollider = part.gameObject.AddComponent<BoxCollider>();
-                part.BoxCollider.size = new Vector3(300, 200);
+                part.BoxCollider.size = new Vector3(200, 150);
                 part.Group = Child(part.gameObject, "RewardPartGroup" + i);
                 part.GroupBack = Child(part.gameObject, "RewardPartGroupBack" + i);
-                part.StartPosition = new Vector3(-700, 300 - 250 * i);
-                part.EndPosition = new Vector3(300 * i - 600, 200);
+                part.StartPosition = new Vector3(250 * i - 1000, -450);
+                part.EndPosition = new Vector3(200 * i - 800, 250);
                 part.Depth = 10 + i;
                 parts.Parts.Add(part);
             }
 
-            var pier = Child<ShipAnimationAndState>(page.gameObject, "Pier");
-            pier.StartPosition = new Vector3(-1300, -400);
-            pier.EndPosition = new Vector3(300, -400);
+            var pier = Child<ShipAnimationAndState>(go, "Pier");
+            page.Ship = pier;
+            pier.StartPosition = new Vector3(-1300, -100);
+            pier.EndPosition = new Vector3(300, -100);
             pier.SoundPier = "pier";
             pier.SoundParked = "parked";
             pier.Prefab = Engine.Prefab("Ship");
@@ -40,6 +46,11 @@ namespace example
             water.Widget = pier.Prefab.AddComponent<UIWidget>();
             water.Water = Widget<UISprite>(pier.Prefab, "ShipWater", 0, -100, 600, 100, 5);
             water.BoatName = "ferry";
+
+            page.PointerManipulationReporter = Child<PointerManipulationReporter>(go, "RewardsPointer");
+            page.Scaler = Child<Scaler>(go, "RewardsScaler");
+            page.HomeButton = Widget<UISprite>(go, "HomeButton", -900, 650, 150, 150, 40)
+                .gameObject.AddComponent<UIButtonSimpleBase>();
         }
     }
 }

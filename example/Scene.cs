@@ -55,7 +55,7 @@ namespace example
             app.MoreGamesPrefab = Engine.Prefab("MoreGames");
             app.MoreGamesPrefab.AddComponent<UIMoreGames>();
 
-            var rewards = Page<PageBase>("RewardsPage", "rewards");
+            var rewards = Page<RewardsPage>("RewardsPage", "rewards");
             BuildRewardsPage(rewards);
             app.StartPage = BuildStartMenuPage(Page<StartMenuPage>("StartMenuPage", "menu"));
             BuildGetFullVersionPage(Page<GetFullVersionPage>("GetFullVersionPage", "menu"));
@@ -76,7 +76,7 @@ namespace example
             return app;
         }
 
-        static partial void BuildRewardsPage(PageBase page);
+        static partial void BuildRewardsPage(RewardsPage page);
         static partial void BuildNamingPage(NamingPage page);
         static partial void BuildFormingPage(FormingPage page);
         static partial void BuildRecognizingPage(RecognizingPage page);
@@ -173,8 +173,10 @@ namespace example
             page.RateUsButton = Child<UIButtonLockable>(go, "RateUsButton", 650, 650);
             page.FullVersionButton = Child(go, "FullVersionButton", 850, -650);
             page.FullVersionButton.AddComponent<UISprite>().spriteName = "full_version";
+            OpensPage(page.FullVersionButton, "GetFullVersionPage");
             page.MoreGames = Child(go, "MoreGamesButton", -850, -650);
             page.MoreGames.AddComponent<UISprite>().spriteName = "more_games";
+            OpensPage(page.MoreGames, "MoreGamesPage");
             var baby = Child<BabyModeButtonView>(go, "BabyModeButton", -650, 650);
             baby.Button = baby.gameObject.AddComponent<UIButtonSimpleBase>();
             baby.Animation = baby.gameObject.AddComponent<Animation>();
@@ -184,6 +186,13 @@ namespace example
             page.BabyModePopupPrefab = Popup("BabyModePopup");
             page.BabyModePopupPromoPrefab = Popup("BabyModePromoPopup");
             return page;
+        }
+
+        // A button that opens a page of the scene.
+        private static void OpensPage(GameObject button, string page)
+        {
+            button.AddComponent<UIButtonSimpleBase>().Click +=
+                (sender, args) => EntryPointBase.NavigationController.NavitageTo(Pages[page]);
         }
 
         // A popup prefab with an image, a lockable yes button and a cancel button.

@@ -27,10 +27,12 @@ namespace letters.Scripts
         public int CurrentOpenActivity
         {
             get { return GetInt("CurrentOpenActivity", 0); }
+            set { SetInt("CurrentOpenActivity", value); }
         }
 
         public bool IsSameActivity
         {
+            get { return GetBool("IsSameActivity", false); }
             set { SetBool("IsSameActivity", value); }
         }
 
@@ -40,6 +42,11 @@ namespace letters.Scripts
         public bool GetlettersSetProgress(int set)
         {
             return GetBool("SetFinished" + set, false);
+        }
+
+        public void SavelettersSetProgress(int set, bool finished)
+        {
+            SetBool("SetFinished" + set, finished);
         }
 
         public int GetShipProgress(int set)

@@ -147,5 +147,21 @@ namespace tests
             Assert.Equal(manager.EndsWith("Numbers"), game.Saw("sound: NumbersNames/en_") && game.Saw("Dolphin_Intro1_numbers"));
             game.NoErrors();
         }
+
+        // The host's buttons go with their exercise: the next exercise makes one pair, the plain
+        // game none.
+        [Fact]
+        public void ExerciseButtonsLastAsLongAsTheirExercise()
+        {
+            var game = new TestHost();
+            game.Do("open DolphinPage ModularioDolphinNumbers", "wait 3", "tap ModularioHomeButton", "wait 2",
+                "open DolphinPage ModularioDolphin", "wait 3");
+            Assert.Single(Engine.Objects, go => go.name == "ModularioHomeButton");
+            Assert.Single(Engine.Objects, go => go.name == "ModularioRepeatButton");
+            game.Do("key escape", "wait 2", "open DolphinPage", "wait 3");
+            Assert.DoesNotContain(Engine.Objects, go => go.name.StartsWith("Modulario"));
+            Assert.True(Page.HomeButton.activeSelf);
+            game.NoErrors();
+        }
     }
 }

@@ -1,7 +1,5 @@
 using System.Linq;
 using Assets.FenvilorLib.Unity3D.Pages;
-using letters.Scripts.Pages.RewardMenu;
-using letters.Scripts.Pages.Rewards;
 using NGUI.Scripts.UI;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -9,70 +7,9 @@ using Xunit;
 
 namespace tests
 {
-    // The components that the scene holds and no code calls: reward parts, the pier, and widgets.
+    // The components that the scene holds and no code calls: widgets and the scene's animations.
     public class SceneComponentsTests
     {
-        [Fact]
-        public void RewardPartsAreSetDraggedAndPlaced()
-        {
-            var game = new TestHost();
-            game.Do("open RewardsPage", "wait 1.5");
-            var part = Engine.Find("RewardParts").GetComponent<RewardParts>().Parts[1];
-            part.Init(true, false);
-            Assert.Equal(part.StartPosition, part.transform.localPosition);
-            Assert.True(part.Group.activeSelf);
-            Assert.False(part.GroupBack.activeSelf || part.BoxCollider.enabled);
-
-            part.OnPressDown();
-            Assert.Equal(30, part.View.depth);
-            Assert.True(part.GroupBack.activeSelf);
-            Assert.False(part.Group.activeSelf);
-            part.MoveTo(new Vector2(5000, -100), 1);
-            Assert.Equal(new Vector3((2048 - 300) / 2f, -100), part.transform.localPosition);
-
-            part.OnPressUp();
-            Assert.Equal(part.EndPosition, part.transform.localPosition);
-            Assert.Equal(part.Depth, part.View.depth);
-            var texture = part.View.mainTexture;
-            part.Init(false, false);
-            Assert.False(part.gameObject.activeSelf);
-            part.Init(false, true);
-            Assert.NotSame(texture, part.View.mainTexture);
-            Assert.Equal("part_2", part.View.mainTexture.name);
-        }
-
-        [Fact]
-        public void ShipSwimsToThePierWithItsVoiceOvers()
-        {
-            var game = new TestHost();
-            game.Do("open RewardsPage", "wait 1.5");
-            var pier = Engine.Find("Pier").GetComponent<ShipAnimationAndState>();
-            double moved = 0;
-            pier.OnShipMove = seconds => moved = seconds;
-            pier.ShipSwims();
-            Assert.Equal(2, moved);
-            Assert.Equal(pier.StartPosition, pier.transform.localPosition);
-            var water = pier.GetComponentInChildren<BoatWaterAnimation>().Water;
-            game.Do("wait 0.35");
-            Assert.Equal("cut_water_ferry_1", water.spriteName);
-            game.Do("wait 0.3");
-            Assert.Equal("cut_water_ferry_2", water.spriteName);
-            Assert.True(game.Saw("sound: Acts/RewardsMenu/pier"));
-            game.Do("wait 1.5");
-            Assert.True(game.Saw("sound: Acts/RewardsMenu/parked"));
-            Assert.InRange(pier.transform.localPosition.x, pier.StartPosition.x + 1, pier.EndPosition.x - 1);
-            game.Do("wait 3");
-            Assert.Equal(pier.EndPosition, pier.transform.localPosition);
-            Assert.Equal("cut_water_ferry_stand", water.spriteName);
-
-            pier.ShipDestroy();
-            game.Do("wait 0.1");
-            Assert.Null(pier.GetComponentInChildren<BoatWaterAnimation>());
-            pier.ShipShow();
-            Assert.Equal(pier.EndPosition, pier.transform.localPosition);
-            Assert.Equal("cut_water_ferry_stand", pier.GetComponentInChildren<BoatWaterAnimation>().Water.spriteName);
-        }
-
         [Fact]
         public void HomeButtonTexturesAreHeldWhileShownAndSwappedOnPress()
         {

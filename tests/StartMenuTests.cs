@@ -48,10 +48,14 @@ namespace tests
             Assert.True(Shown("FullVersionButton"));
             game.Do("tap BabyModePromoPopupYes", "wait 1");
             Assert.False(Shown("BabyModePromoPopupYes"));
+            game.Do("tap FullVersionButton", "wait 2");
+            Assert.True(game.Saw("page: GetFullVersionPage"));
 
             var later = new TestHost(LaterLaunch);
             Assert.False(Shown("BabyModePromoPopupYes"));
             Assert.True(Shown("RateUsButton") && Shown("NextStepButton") && Shown("MoreGamesButton"));
+            later.Do("tap MoreGamesButton", "wait 2");
+            Assert.True(later.Saw("page: MoreGamesPage"));
         }
 
         [Fact]

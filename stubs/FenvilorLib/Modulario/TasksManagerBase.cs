@@ -1,8 +1,8 @@
 // Replacement of the maker's framework: the base of tasks managers, the assets that drive an
 // activity page. In the standalone game the page's own home button goes back and the repeat
 // button (if any) repeats the task; in the Modulario host, InitHomeButton and
-// InitRepeatAssignmentButton make those buttons on the page, and CompleteExercise tells the host
-// that the exercise is done.
+// InitRepeatAssignmentButton make those buttons on the page for the exercise, and CompleteExercise
+// tells the host that the exercise is done.
 using System;
 using Assets.FenvilorLib.Unity3D.Application;
 using Assets.FenvilorLib.Unity3D.Layout;
@@ -139,7 +139,18 @@ namespace Assets.FenvilorLib.Unity3D.Modulario
             var corner = Stretch.ScreenSize * 0.5f - new Vector2(CornerMargin, CornerMargin);
             go.transform.localPosition = new Vector3(-corner.x, position == Position.LeftTop ? corner.y : -corner.y, 0);
             go.AddComponent<UISprite>().spriteName = sprite;
+            go.AddComponent<ExerciseButton>();
             return go.AddComponent<T>();
+        }
+
+        // A made button belongs to the exercise: leaving its page ends the exercise (the host app
+        // unloads it) and destroys the button, so the next exercise makes its own.
+        private class ExerciseButton : MonoBehaviour
+        {
+            private void OnDisable()
+            {
+                Destroy(gameObject);
+            }
         }
     }
 }
