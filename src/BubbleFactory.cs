@@ -118,6 +118,7 @@ namespace letters.Scripts
 
 			if (TimerBubbles != null)
 			{
+				TimerBubbles.Interval = updateInterval;
 				TimerBubbles.Begin();
 			}
 			else

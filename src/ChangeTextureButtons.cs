@@ -33,14 +33,20 @@ namespace letters.Scripts
 
 		protected virtual void OnDisable()
 		{
-			TextureObj.mainTexture = null;
+			if (TextureObj != null)
+			{
+				TextureObj.mainTexture = null;
+			}
 			EntryPointBase.ResourcesLoader.Unload(_textureNormal);
 			EntryPointBase.ResourcesLoader.Unload(_texturePressed);
 		}
 
 		protected virtual void OnPress(bool isPressed)
 		{
-			TextureObj.mainTexture = isPressed ? _texturePressed : _textureNormal;
+			if (TextureObj != null)
+			{
+				TextureObj.mainTexture = isPressed ? _texturePressed : _textureNormal;
+			}
 		}
 	}
 }

@@ -66,16 +66,18 @@ namespace letters.Scripts
                 OnShow();
             }
 
-            // A handler is added on every Show and is not removed in OnDisable. If the state
-            // persists, earlier handlers fire again on later completions.
-            CatSkeleton.state.Complete += entry =>
+            // The handler removes itself, so each Show leaves none behind on the kept state.
+            letters.Spine.AnimationState.TrackEntryDelegate onComplete = null;
+            onComplete = entry =>
             {
+                CatSkeleton.state.Complete -= onComplete;
                 if (OnHide != null)
                 {
                     OnHide();
                 }
                 gameObject.SetActive(false);
             };
+            CatSkeleton.state.Complete += onComplete;
         }
 
         private void ShowLoadingVersion(int current)

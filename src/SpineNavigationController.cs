@@ -154,9 +154,8 @@ namespace letters.Scripts
             spineGameLoading.SetActive(true);
             if (spineGameLoading != null)
             {
-                // This handler is added on every call and never removed, so it builds up across
-                // navigations.
-                _spineLoading.OnShow += () =>
+                // Assigned, not added, so a showing runs this navigation's swap only.
+                _spineLoading.OnShow = () =>
                 {
                     _nextPage = nextPageGameObject.GetComponent<PageBase>();
                     _currentPage = currentPageGameObject.GetComponent<PageBase>();
@@ -197,7 +196,7 @@ namespace letters.Scripts
         {
             if (EntryPointBase.Loading != null)
             {
-                _spineLoading.OnHide += () =>
+                _spineLoading.OnHide = () =>
                 {
                     var nextPage = (PageBase)sender;
                     nextPage.OnNavigatedToCompleted();

@@ -37,11 +37,10 @@ namespace letters.Scripts
 
             var startPage = ((Assets.FenvilorLib.Unity3D.NGUI.Application.ApplicationBase) EntryPointBase.Current).StartPage;
 
-            // FirstOrDefault gives null when the start page has no rule, and the next line then
-            // throws.
+            // A start page with no rule loads no bundles.
             var firstPageLoadingRules = Rules.FirstOrDefault(r => r.Page == startPage);
 
-            _loader.LoadBundles(firstPageLoadingRules.Bundles, false);
+            _loader.LoadBundles(firstPageLoadingRules?.Bundles ?? new List<string>(), false);
             
             // Done last so the start page's bundles are requested before any navigation callbacks
             // can fire.
@@ -70,8 +69,9 @@ namespace letters.Scripts
         {
             InitNavigationControllerActions();
 
-            var currentBundles = Rules.Find(x => x.Page == current).Bundles;
-            var nextBundles = Rules.Find(x => x.Page == next).Bundles;
+            // A page with no rule has no bundles.
+            var currentBundles = Rules.Find(x => x.Page == current)?.Bundles ?? new List<string>();
+            var nextBundles = Rules.Find(x => x.Page == next)?.Bundles ?? new List<string>();
             // Despite the name this is set difference: bundles of the current page not used by the
             // next. Current {A,B}, next {B,C} unloads only A.
             var intersection = currentBundles.Except(nextBundles);
@@ -89,9 +89,9 @@ namespace letters.Scripts
         {
             InitNavigationControllerActions();
 
-            var currentBundles = Rules.Find(x => x.Page == current).Bundles;
-            // A null next page loads nothing new.
-            var nextBundles = next != null ? Rules.Find(x => x.Page == next).Bundles : new List<string>();
+            // A page with no rule has no bundles, and a null next page loads nothing new.
+            var currentBundles = Rules.Find(x => x.Page == current)?.Bundles ?? new List<string>();
+            var nextBundles = next != null ? Rules.Find(x => x.Page == next)?.Bundles ?? new List<string>() : new List<string>();
 
             // Only bundles the current page lacks are loaded. Current {A,B}, next {B,C} loads only
             // C.

@@ -88,6 +88,21 @@ namespace tests
         }
 
         [Fact]
+        public void PagesWithNoLoadingRuleLoadNoBundles()
+        {
+            var game = new TestHost();
+            var loader = game.App.GetComponent<letters.Scripts.StreamingAssetsLoader>();
+            loader.Rules.RemoveAll(r => r.Page.name == "StartMenuPage" || r.Page.name == "MoreGamesPage");
+            loader.Init();
+            var mark = game.Lines.Count;
+            game.Do("open MoreGamesPage", "wait 2", "key escape", "wait 2", "open NamingPage", "wait 2");
+            Assert.Equal(new[] { "bundle loaded: naming" },
+                game.Since(mark).Where(l => l.Contains("bundle")).Select(l => l.Substring(10)));
+            Assert.True(Page("NamingPage").activeSelf && !Page("StartMenuPage").activeSelf);
+            game.NoErrors();
+        }
+
+        [Fact]
         public void AnExerciseLoadsNoBundlesOfTheModuleBesideThePagesOwn()
         {
             var game = new TestHost();
