@@ -72,5 +72,34 @@ namespace tests
             }
             Assert.All(moved, Assert.True);
         }
+
+        [Fact]
+        public void AfterAReturnEachShipWreckFishStartsOneCrossingAtATime()
+        {
+            var game = new TestHost();
+            // The return's own start of each fish (within 19 s) may cut short a crossing.
+            game.Do("open ShipWreckPage", "wait 3", "tap HomeButton", "wait 3", "open ShipWreckPage", "wait 20");
+            var fishes = Engine.Find("Animals").GetComponent<letters.Scripts.Pages.ShipWreck.AnimalsAnimation>().Fishes;
+            var last = fishes.Select(f => f.transform.localPosition.x).ToList();
+            var restarts = new int[fishes.Count];
+            for (var step = 0; step < 200; step++)
+            {
+                game.Wait(0.5f);
+                for (var i = 0; i < fishes.Count; i++)
+                {
+                    // Even fish swim to x 1200, odd ones to -1200; a jump back starts a crossing,
+                    // which it does only once the last one has reached its end.
+                    var forward = i % 2 == 0 ? 1 : -1;
+                    var x = fishes[i].transform.localPosition.x;
+                    if ((last[i] - x) * forward > 200)
+                    {
+                        restarts[i]++;
+                        Assert.True(last[i] * forward > 1100, "fish " + i + " restarted at " + last[i]);
+                    }
+                    last[i] = x;
+                }
+            }
+            Assert.All(restarts, r => Assert.True(r > 1));
+        }
     }
 }

@@ -129,6 +129,9 @@ namespace tests
             Assert.False(game.Saw("page: RewardsPage"));
             Assert.Equal("cut_panel_trunk_1", Page.TrunkController.TrunkSprite.spriteName);
             Assert.All(Page.Coins, coin => Assert.True(coin.gameObject.activeSelf && !coin.IsSnapped));
+            // The trunk's and the next task's timers are gone once they ticked; the coin blink's
+            // stays.
+            Assert.Single(Page.GetComponents<Assets.FenvilorLib.Unity3D.Timer.DispatcherTimer>());
             game.NoErrors();
         }
 

@@ -473,12 +473,15 @@ namespace letters.Scripts.Pages
             this.Cat.state.SetAnimation(0, "hand_up", false);
 
             
-            // A handler is added on every completed letter and none is removed, so handlers pile
-            // up over a visit; each one just returns the cat to looping idle.
-            this.Cat.state.Complete += (entry) =>
+            // The handler removes itself once it has returned the cat to looping idle, so none
+            // pile up over a visit.
+            Spine.AnimationState.TrackEntryDelegate toIdle = null;
+            toIdle = (entry) =>
             {
+                this.Cat.state.Complete -= toIdle;
                 this.Cat.state.SetAnimation(0, "idle_1", true);
             };
+            this.Cat.state.Complete += toIdle;
 
             // Reaching the set size resets saved progress to zero and opens the rewards page after
             // 5 seconds; otherwise the child moves on with Next.

@@ -248,6 +248,11 @@ namespace letters.Scripts.Pages
             _wordDirection = _wordDirection*-1;
             Animations.ContainerElement.transform.localPosition = new Vector3(_wordDirection * Screen.width, 0, 0);
             var nextAnswer = GetNextAnswer();
+            // No word left for the letters: GetNextAnswer has already gone back.
+            if (nextAnswer.Value == null)
+            {
+                return;
+            }
             _word = nextAnswer.Value;
             _question = nextAnswer.Key.ToString();
 

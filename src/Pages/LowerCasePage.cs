@@ -79,8 +79,9 @@ namespace letters.Scripts.Pages
                 }
                 ProgressBar.FillProgress(_indexTask, true);
 
-                // The new-raft voice lines play only while more rounds remain before the reward.
-                if (_indexTask < IndexForShow)
+                // The new-raft voice lines play while more rounds remain before the reward, and
+                // always in a replay of a finished set, which has no reward.
+                if (_indexTask < IndexForShow || IsSetFinished)
                 {
                     StartCoroutine(PlayNewRaftSounds());
                 }
@@ -241,6 +242,7 @@ namespace letters.Scripts.Pages
                         _indefOfActiveTouch = filterPointer.Id;
 
                         _activeTimber.StartAnimation(false);
+                        break;
                     }
                 }
             }

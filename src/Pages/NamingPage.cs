@@ -347,9 +347,9 @@ namespace letters.Scripts.Pages
         {
             var fromCoefficient = Underwater.uvRect.x;
             var toCoefficient = fromCoefficient + coefficient;
-            // This turns the UV shift into pixels. For a coefficient of 0.2 that is 409.6 px over
-            // the whole animation.
-            var positionScale = coefficient * 2048;
+            // This turns the UV shift into pixels. For a coefficient of 0.2 or -0.2 that is 409.6
+            // px over the whole animation; the sign comes from the direction of the shift.
+            var positionScale = Math.Abs(coefficient) * 2048;
             float prev = fromCoefficient * positionScale;
 
             _backgroundAnimation = BackgroundContainer.AddComponent<Storyboard>();

@@ -468,9 +468,9 @@ namespace letters.Scripts.Pages
                 _waitPressedButton = null;
             }
 
-            // A new cast is allowed only when no hook animation is running and the act has not
-            // ended, so repeated presses do not restart the pull.
-            if ((_hookAnimation == null || !_hookAnimation.IsEnabled) && !_actFinished)
+            // A new cast is allowed only on a press (not a release), when no hook animation is
+            // running and the act has not ended, so repeated presses do not restart the pull.
+            if (state && (_hookAnimation == null || !_hookAnimation.IsEnabled) && !_actFinished)
             {
                 StopTaskHintSound();
                 _hookCollider.enabled = true;

@@ -243,8 +243,8 @@ namespace letters.Scripts.Pages
                     var coin = Coins.Where(a => !a.IsSnapped)
                     .FirstOrDefault(a => a.IsNearly(curP));
 
-                    // Set for every pointer in the loop, so the last pointer examined becomes the
-                    // tracked touch even if it missed a coin.
+                    // Set for every pointer examined; the loop stops at the pointer that grabs a
+                    // coin, so that one stays tracked.
                     _indexOfActiveTouch = pointer.Id;
 
                     if (coin != null)
@@ -268,6 +268,7 @@ namespace letters.Scripts.Pages
                             _drugAndDropDelta = (Vector2) coin.transform.localPosition - curP;
                             MediaPlayer.PlaySound("Acts/ShipWreck/coinGrab");
                             _activeCoin.Up();
+                            break;
                         }
                     }
                 }
@@ -448,12 +449,12 @@ namespace letters.Scripts.Pages
         private void OpenTrunk()
         {
             _allCoinsFound = true;
-            // A new one-shot-looking timer is added per call and never stopped here, so its Tick
-            // may repeat at every interval.
+            // A new timer is added per call; its Tick destroys it, so the trunk opens once.
             var timer = gameObject.AddComponent<DispatcherTimer>();
             timer.Interval = TimeSpan.FromSeconds(1);
             timer.Tick += (sender, args) =>
                 {
+                    Destroy(timer);
                     TrunkController.SetTrunkSprite(2);
                     MediaPlayer.PlaySound("Acts/ShipWreck/chest_open");
                     MediaPlayer.PlaySound("Acts/ShipWreck/Ship/Ship_6");
@@ -497,6 +498,7 @@ namespace letters.Scripts.Pages
                 timer.Interval = TimeSpan.FromSeconds(2);
                 timer.Tick += (sender, args) =>
                     {
+                        Destroy(timer);
                         GetNewTask();
                     };
                 timer.Begin();

@@ -37,11 +37,11 @@ namespace letters.Scripts.TasksManagers
         {
             var options = ((Application) EntryPointBase.Current).AppOptions;
             var letters = ActiveLetters.GetLettersList(options.CurrentLettersSet);
-            // Removes random letters until countPair remain; the last letter is never chosen,
-            // since the upper bound of the integer Random.Range is exclusive.
+            // Removes random letters until countPair remain; the upper bound of the integer
+            // Random.Range is exclusive, so any letter can be removed.
             while (letters.Count > countPair)
             {
-                var index = Random.Range(0,letters.Count - 1);
+                var index = Random.Range(0,letters.Count);
                 letters.RemoveAt(index);
             }
 

@@ -29,7 +29,7 @@ namespace letters.Scripts.TasksManagers
             var letters = new List<string>();
             var isBabyMode = ((Application) Assets.FenvilorLib.Unity3D.Application.EntryPointBase.Current).AppOptions.IsBabyMode;
             // In baby mode the list holds 26 empty strings. Otherwise it holds one entry per
-            // character from 'a' up to, but not including, 'z'.
+            // character from 'a' to 'z'.
             if (isBabyMode)
             {
                 for (int i = 0; i < 26; i++)
@@ -37,7 +37,7 @@ namespace letters.Scripts.TasksManagers
             }
             else
             {
-                for (char letter = 'a'; letter < 'z'; letter++)
+                for (char letter = 'a'; letter <= 'z'; letter++)
                     letters.Add(letter.ToString());
             }
 

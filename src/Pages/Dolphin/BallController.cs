@@ -300,6 +300,7 @@ namespace letters.Scripts.Pages.Dolphin
             if (_timerAnimationWaterBall != null)
             {
                 _timerAnimationWaterBall.Stop();
+                Destroy(_timerAnimationWaterBall);
                 _timerAnimationWaterBall = null;
             }
 

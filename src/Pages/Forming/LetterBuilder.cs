@@ -55,18 +55,20 @@ namespace letters.Scripts.Pages.Forming
         }
 
         /// <summary>
-        /// Clears _blockPlay 2000 ms after the timer starts. The timer component is added to _go
-        /// only once and then reused.
+        /// Clears _blockPlay 2000 ms after the timer starts. The timer component and its handler
+        /// are added to _go only once and then reused.
         /// </summary>
         private static void BlockPlayProcessing()
         {
             if (_timer == null)
+            {
                 _timer = _go.AddComponent<DispatcherTimer>();
+                _timer.Tick += (sender, args) => _blockPlay = false;
+            }
 
             // One-shot, so each play gets exactly one pause before the flag is reset.
             _timer.IsLooped = false;
             _timer.Interval = TimeSpan.FromMilliseconds(2000);
-            _timer.Tick += (sender, args) => _blockPlay = false;
             _timer.Begin();
         }
 
@@ -132,8 +134,8 @@ namespace letters.Scripts.Pages.Forming
 
         public static void ShowAnimation(List<UITexture> partsColors, IEnumerable<string> soundPathes)
         {
-            // A new Storyboard is added on every call. StopAnimation stops only the most recent
-            // one.
+            // A new Storyboard is added on every call, and the previous one is destroyed.
+            Utilities.DestroyAnimations(_animation);
             _animation = _go.AddComponent<Storyboard>();
             var colorFadeAnimation = new DoubleAnimation
             {

@@ -83,7 +83,9 @@ namespace letters.Scripts.Pages.Naming
 			var volumeAnimation = new DoubleAnimation
 			{
 				Duration = TimeSpan.FromSeconds(ghost ? 1.4f : 1f),
-				From = ghost ? ghostTransform.rotation.z : transform.rotation.z,
+				// z / w undoes the normalising of the stored rotation, giving back the value the
+				// Tick wrote.
+				From = ghost ? ghostTransform.rotation.z / ghostTransform.rotation.w : transform.rotation.z / transform.rotation.w,
 				AutoReverse = ghost,
 				To = _targetPositions[type]
 			};

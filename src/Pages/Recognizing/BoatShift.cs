@@ -16,10 +16,11 @@ namespace letters.Scripts.Pages.Recognizing
 
         public void Init(Transform boat, GameObject go)
         {
-            // Any boat animation still running is stopped before a new Storyboard is added.
+            // Any boat animation still running is stopped and destroyed before a new Storyboard is
+            // added.
             if (BoatShiftAnimation != null)
             {
-                BoatShiftAnimation.Stop();
+                Utilities.DestroyAnimations(BoatShiftAnimation);
             }
 
             var startPosition = new Vector3(850, boat.transform.localPosition.y, 0);

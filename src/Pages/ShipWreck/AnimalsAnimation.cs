@@ -26,6 +26,7 @@ namespace letters.Scripts.Pages.ShipWreck
         private readonly List<Storyboard> _jellyfishAnimations = new List<Storyboard>();
 
         private readonly float[] _scales = {0.3f, 0.6f, 1f};
+        private bool _fishesSubscribed;
 
         private void OnEnable()
         {
@@ -57,14 +58,15 @@ namespace letters.Scripts.Pages.ShipWreck
             {
                 StartCoroutine(CreateFish(i));
                 var index = i;
-                // Each enable adds another handler to the same Fish, so after repeated enables one
-                // completion starts several CreateFish coroutines.
+                // Added on the first enable only, so one completion starts one CreateFish.
+                if (_fishesSubscribed) continue;
                 Fishes[i].AnimationCompleted += (sender, args) =>
                 {
                     Fishes[index].gameObject.SetActive(true);
                     StartCoroutine(CreateFish(index));
                 };
             }
+            _fishesSubscribed = true;
         }
 
         private IEnumerator CreateFish(int index)
@@ -73,9 +75,8 @@ namespace letters.Scripts.Pages.ShipWreck
             // seconds.
             yield return new WaitForSeconds(Random.Range(1, 20));
             Fishes[index].gameObject.SetActive(true);
-            // Integer range 0..2 yields only 0 or 1, so only the 0.3 and 0.6 scales are ever
-            // chosen.
-            var scale = Random.Range(0, 2);
+            // The integer range excludes its upper bound, so any of the three scales is chosen.
+            var scale = Random.Range(0, _scales.Length);
             // Fish enter at x = -1200 and exit at x = 1200, with y picked from 0 to 299.
             Vector3 start = new Vector3(-_fishPosition.x, Random.Range(0, (int) _fishPosition.y));
             Vector3 end = new Vector3(_fishPosition.x, Random.Range(0, (int) _fishPosition.y));
@@ -102,6 +103,12 @@ namespace letters.Scripts.Pages.ShipWreck
             }
             _jellyfishAnimations.Clear();
             Utilities.DestroyAnimations(_seahorseAnimation);
+            // A fish's crossing ends here too, so it cannot complete after the next enable has
+            // started the fish again.
+            foreach (var fish in Fishes)
+            {
+                Utilities.DestroyAnimations(fish.AnimationX, fish.AnimationY);
+            }
             // Also stops pending CreateFish delays so no fish respawns while the page is hidden.
             StopAllCoroutines();
         }

@@ -59,8 +59,8 @@ namespace letters.Scripts.Pages.ShipWreck
                 foreach (var pointer in pointersList)
                 {
                     var currentPosition = GetScaledCentredPosition(pointer);
-                    // The last pointer examined is tracked even on a miss; only a hit sets focus
-                    // and the grab offset.
+                    // The last pointer examined is tracked even on a miss; a hit sets focus and
+                    // the grab offset and ends the loop, so its pointer stays tracked.
                     _indexOfActiveTouch = pointer.Id;
                     if (IsNearly(currentPosition) && ManipulateEnable)
                     {
@@ -80,6 +80,7 @@ namespace letters.Scripts.Pages.ShipWreck
                         // The offset keeps the flashlight from jumping to centre itself under the
                         // finger.
                         _drugAndDropDelta = (Vector2) View.transform.localPosition - currentPosition;
+                        break;
                     }
                 }
                 return;
