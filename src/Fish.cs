@@ -24,7 +24,7 @@ namespace letters.Scripts
 		[HideInInspector]
 		public Storyboard AnimationY;
 		public event EventHandler AnimationCompleted;
-		public Action<GameObject, string> FishCathing;
+		public Action<GameObject, string> FishCatching;
 		public UILabel Label;
 		public SkeletonAnimation Skeleton;
 
@@ -69,16 +69,16 @@ namespace letters.Scripts
 		{
 			// The z component carries the rotation angle in degrees, turning from 90 to 0 while
 			// the fish moves.
-			var positionPrewStart2 = new Vector3(0, _screenSize.y / 3, 90);
-			var positionPrewEnd2 = new Vector3(-2*_screenSize.x / 5, _screenSize.x / 6, 0);
-			Storyboard animation2 = gameObject.AddComponent<Storyboard>();
-			var animationvector3 = new Vector3Animation
+			var positionStart = new Vector3(0, _screenSize.y / 3, 90);
+			var positionEnd = new Vector3(-2*_screenSize.x / 5, _screenSize.x / 6, 0);
+			Storyboard storyboard = gameObject.AddComponent<Storyboard>();
+			var animationVector3 = new Vector3Animation
 				{
 					RepeatForever = false,
 					AutoReverse = false,
 					Duration = TimeSpan.FromMilliseconds(1500),
-					From = positionPrewStart2,
-					To = positionPrewEnd2,
+					From = positionStart,
+					To = positionEnd,
 					EasingFunction = new PowerEase
 						{
 							Power = 3,
@@ -86,35 +86,35 @@ namespace letters.Scripts
 						}
 				};
 
-			animationvector3.Tick += value =>
+			animationVector3.Tick += value =>
 			{
 				Vector3 val = (Vector3)value;
 				transform.localPosition = new Vector3(val.x, val.y, 0);
 				transform.eulerAngles = new Vector3(0, 0, val.z);
 			};
-			animation2.Completed += (sender, args) =>
+			storyboard.Completed += (sender, args) =>
 			{
 				IncorrectFishShift2();
 			};
-			animation2.Children.Add(animationvector3);
-			animation2.Begin();
+			storyboard.Children.Add(animationVector3);
+			storyboard.Begin();
 		}
 
 		private void IncorrectFishShift2()
 		{
-			var hoocka = gameObject.GetComponent<UIWidget>();
-			var positionPrewStart2 = new Vector3(transform.localPosition.x, transform.localPosition.y, 0);
+			var widget = gameObject.GetComponent<UIWidget>();
+			var positionStart = new Vector3(transform.localPosition.x, transform.localPosition.y, 0);
 			// Target x is past the left edge by the widget width so the fish is fully hidden
 			// before deactivation.
-			var positionPrewEnd2 = new Vector3(-_screenSize.x / 2 - hoocka.width, transform.localPosition.y, 0);
-			Storyboard animation2 = gameObject.AddComponent<Storyboard>();
-			var animationvector3 = new Vector3Animation
+			var positionEnd = new Vector3(-_screenSize.x / 2 - widget.width, transform.localPosition.y, 0);
+			Storyboard storyboard = gameObject.AddComponent<Storyboard>();
+			var animationVector3 = new Vector3Animation
 				{
 					RepeatForever = false,
 					AutoReverse = false,
 					Duration = TimeSpan.FromMilliseconds(1000),
-					From = positionPrewStart2,
-					To = positionPrewEnd2,
+					From = positionStart,
+					To = positionEnd,
 					EasingFunction = new PowerEase
 						{
 							Power = 1,
@@ -122,18 +122,18 @@ namespace letters.Scripts
 						}
 				};
 
-			animationvector3.Tick += value =>
+			animationVector3.Tick += value =>
 			{
 				Vector3 val = (Vector3) value;
 				transform.localPosition = new Vector3(val.x, val.y, 0);
 				transform.eulerAngles = new Vector3(0, 0, val.z);
 			};
-			animation2.Completed += (sender, args) =>
+			storyboard.Completed += (sender, args) =>
 			{
 				gameObject.SetActive(false);
 			};
-			animation2.Children.Add(animationvector3);
-			animation2.Begin();
+			storyboard.Children.Add(animationVector3);
+			storyboard.Begin();
 		}
 
 		private void OnAnimationCompleted()
@@ -144,7 +144,7 @@ namespace letters.Scripts
 
 		/// <summary>
 		/// Only fish given a hook collider react; both colliders are disabled first so one catch
-		/// fires FishCathing once.
+		/// fires FishCatching once.
 		/// </summary>
 		private void OnTriggerEnter(Collider other)
 		{
@@ -152,7 +152,7 @@ namespace letters.Scripts
 			{
 				_hookCollider.enabled = false;
 				gameObject.GetComponent<BoxCollider>().enabled = false;
-				FishCathing(gameObject, _label);
+				FishCatching(gameObject, _label);
 			}
 		}
 
@@ -192,7 +192,7 @@ namespace letters.Scripts
 				UnityEngine.Object.Destroy(AnimationX);
 			}
 			AnimationX = gameObject.AddComponent<Storyboard>();
-			var animationY = new DoubleAnimation
+			var animationX = new DoubleAnimation
 				{
 					RepeatForever = false,
 					AutoReverse = false,
@@ -205,7 +205,7 @@ namespace letters.Scripts
 						}
 				};
 
-			animationY.Tick += value =>
+			animationX.Tick += value =>
 			{
 				// Moves by the step since the last tick instead of setting x, so DisplacementX
 				// added each tick accumulates with the swim.
@@ -234,7 +234,7 @@ namespace letters.Scripts
 					FishAnimationX(transform.localPosition.x, positionEnd, tmpTime);
 				}
 			};
-			AnimationX.Children.Add(animationY);
+			AnimationX.Children.Add(animationX);
 			AnimationX.Begin();
 		}
 

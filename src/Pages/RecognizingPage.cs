@@ -20,7 +20,7 @@ namespace letters.Scripts.Pages
 {
     /// <summary>
     /// Page where the hook is lowered to catch the fish showing the asked letter or number. A round
-    /// needs _amountFishesPrize correct catches, and a cycle needs _amountCorrectAnswerCicle
+    /// needs _amountFishesPrize correct catches, and a cycle needs _amountCorrectAnswerCycle
     /// rounds.
     /// </summary>
     public class RecognizingPage : LettersGamePageBase
@@ -52,13 +52,13 @@ namespace letters.Scripts.Pages
         private GameObject _catchingFish;
         private Storyboard _hookAnimation;
         private Vector3 _hookStartPosition;
-        private Vector3 _hookEndtPosition;
+        private Vector3 _hookEndPosition;
         private BoxCollider _hookCollider;
 
         private int _amountFishesPrize;
         private int _indexFishesPrize;
         private int _indexCorrectAnswer;
-        private const float BottonUnderwaterY = -500;
+        private const float BottomUnderwaterY = -500;
         private const float DurationBubbleGenerate = 700;
 
         private bool _showPrizeActive;
@@ -69,7 +69,7 @@ namespace letters.Scripts.Pages
         private Texture2D _fishGreen;
         private Texture2D _fishGray;
 
-        private int _amountCorrectAnswerCicle;
+        private int _amountCorrectAnswerCycle;
         private int _progressBarCounter;
         private const int AmountCorrectSounds = 24;
         private RecognizingTaskManager _recognizingTaskManager;
@@ -110,7 +110,7 @@ namespace letters.Scripts.Pages
             _recognizingTaskManager = (RecognizingTaskManager) LettersGameTasksManager;
 
             ContainerStatistic.transform.localPosition = new Vector2(-Screen.width / 2f, Screen.height / 3f);
-            _amountCorrectAnswerCicle = _recognizingTaskManager.GetTasksCount();
+            _amountCorrectAnswerCycle = _recognizingTaskManager.GetTasksCount();
             _amountFishesPrize = _recognizingTaskManager.GetRoundQuestionsCount();
 
             if (!IsSetFinished)
@@ -279,8 +279,8 @@ namespace letters.Scripts.Pages
             BubbleFactory.Init(ContainerBubble, gameObject, DurationBubbleGenerate, 20);
             // Setting the event to null first removes any handler left from an earlier level
             // before the new one is added.
-            FishesFactory.FishCathing = null;
-            FishesFactory.FishCathing += FishCatching;
+            FishesFactory.FishCatching = null;
+            FishesFactory.FishCatching += FishCatching;
             Act.SetActive(true);
             // This flag must be true before StartGame so that the one-time hook setup runs. While
             // it stays true, HookShift does nothing.
@@ -295,7 +295,7 @@ namespace letters.Scripts.Pages
             StartGame();
             
             CatchButton.gameObject.SetActive(true);
-            ProgressBar.ItemsCount = _amountCorrectAnswerCicle;
+            ProgressBar.ItemsCount = _amountCorrectAnswerCycle;
             ProgressBar.DrawProgressItems();
 
             if (!IsSetFinished)
@@ -332,9 +332,9 @@ namespace letters.Scripts.Pages
             if (_showPrizeActive)
             {
                 _showPrizeActive = false;
-                _hookStartPosition = new Vector3(0, BottonUnderwaterY, 0);
+                _hookStartPosition = new Vector3(0, BottomUnderwaterY, 0);
                 // The hook pulls up to 1228.8, which is 0.8 of the 1536 field height.
-                _hookEndtPosition = new Vector3(0, 1228.8f, 0);
+                _hookEndPosition = new Vector3(0, 1228.8f, 0);
                 _hookCollider = Hook.GetComponent<BoxCollider>();
                 _hookCollider.enabled = false;
             }
@@ -364,10 +364,10 @@ namespace letters.Scripts.Pages
             }
 
             LabelName.text = _question;
-            StartCoroutine(WaitePlaySound());
+            StartCoroutine(WaitPlaySound());
         }
 
-        private IEnumerator WaitePlaySound()
+        private IEnumerator WaitPlaySound()
         {
             yield return new WaitForSeconds(1);
 
@@ -377,7 +377,7 @@ namespace letters.Scripts.Pages
         private void StartPlay()
         {
             var incorrectLetters = _recognizingTaskManager.GetIncorrectLetters(_indexCorrectAnswer);
-            FishesFactory.Init(incorrectLetters, _question, _recognizingTaskManager.IsNumbers, new Vector2(2048, 1536), BottonUnderwaterY);
+            FishesFactory.Init(incorrectLetters, _question, _recognizingTaskManager.IsNumbers, new Vector2(2048, 1536), BottomUnderwaterY);
 
             var durationHook = TimeSpan.FromMilliseconds(2400);
             if (!Hook.activeSelf)
@@ -449,7 +449,7 @@ namespace letters.Scripts.Pages
             // The fish animates three times faster while it is being pulled up, and goes back to
             // normal speed when the hook stops.
             _fish.Skeleton.timeScale = 3;
-            HookShift(_hookCollider.gameObject.transform.localPosition.y, _hookEndtPosition.y, durationHook,
+            HookShift(_hookCollider.gameObject.transform.localPosition.y, _hookEndPosition.y, durationHook,
                 () =>
                 {
                     _fish.Skeleton.timeScale = 1;
@@ -476,7 +476,7 @@ namespace letters.Scripts.Pages
                 _hookCollider.enabled = true;
                 _hookOutScene = true;
                 var durationHook = TimeSpan.FromMilliseconds(2000);
-                HookShift(_hookStartPosition.y, _hookEndtPosition.y, durationHook);
+                HookShift(_hookStartPosition.y, _hookEndPosition.y, durationHook);
             }
 
             if (_delayIntroCoroutine != null)
@@ -587,7 +587,7 @@ namespace letters.Scripts.Pages
                         fish.enabled = false;
                     }
 
-                    if (_indexCorrectAnswer >= _amountCorrectAnswerCicle)
+                    if (_indexCorrectAnswer >= _amountCorrectAnswerCycle)
                     {
                         _indexCorrectAnswer = 0;
                         // Only a cycle that is not already finished goes to rewards, and saved
@@ -667,7 +667,7 @@ namespace letters.Scripts.Pages
 
                 if (!IsSetFinished)
                 {
-                    ProgressBar.FillProgress(_progressBarCounter / ((float)_amountCorrectAnswerCicle * _amountFishesPrize), true);
+                    ProgressBar.FillProgress(_progressBarCounter / ((float)_amountCorrectAnswerCycle * _amountFishesPrize), true);
                 }
 
                 if (_indexFishesPrize == _amountFishesPrize)

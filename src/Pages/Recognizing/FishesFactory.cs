@@ -13,7 +13,7 @@ namespace letters.Scripts.Pages.Recognizing
     /// </summary>
     public class FishesFactory : MonoBehaviour
     {
-        public Action<GameObject, string> FishCathing;
+        public Action<GameObject, string> FishCatching;
         public DispatcherTimer TimerFishes;
         public List<Fish> Fishes;
         public UITexture FishBg;
@@ -21,7 +21,7 @@ namespace letters.Scripts.Pages.Recognizing
         private GameObject _prevFish;
         private Vector2 _screenSize;
         private Vector3 _fishPosition;
-        private float _bottonUnderwaterY;
+        private float _bottomUnderwaterY;
         private string _targetLetter;
         private const int AmountFishes = 6;
         private readonly List<string> _lettersGameList = new List<string>();
@@ -52,12 +52,12 @@ namespace letters.Scripts.Pages.Recognizing
             }
         }
 
-        public void Init(List<string> incorrectLetters, string correctLetter, bool isNumbers, Vector2 screenSize, float bottonUnderwater)
+        public void Init(List<string> incorrectLetters, string correctLetter, bool isNumbers, Vector2 screenSize, float bottomUnderwater)
         {
             _letterIndex = 0;
             _targetLetter = correctLetter;
             _isNumbers = isNumbers;
-            _bottonUnderwaterY = bottonUnderwater;
+            _bottomUnderwaterY = bottomUnderwater;
             _screenSize = screenSize;
             _lettersGameList.Clear();
 
@@ -74,9 +74,9 @@ namespace letters.Scripts.Pages.Recognizing
             GeneratorFishes();
         }
 
-        private void Cathing(GameObject go, string s)
+        private void Catching(GameObject go, string s)
         {
-            FishCathing(go, s);
+            FishCatching(go, s);
         }
 
         #region generator
@@ -144,8 +144,8 @@ namespace letters.Scripts.Pages.Recognizing
                 var fish = Fishes[index];
 
                 fish.gameObject.SetActive(true);
-                var startPosition = new Vector3(_fishPosition.x, _bottonUnderwaterY / 3, 0);
-                var endPosition = new Vector3(-_fishPosition.x, _bottonUnderwaterY / 2, 0);
+                var startPosition = new Vector3(_fishPosition.x, _bottomUnderwaterY / 3, 0);
+                var endPosition = new Vector3(-_fishPosition.x, _bottomUnderwaterY / 2, 0);
 
                 // Алгоритм для генерации букв на рыбах
                 var selectingLetter = _lettersGameList[Random.Range(0, _lettersGameList.Count)];
@@ -167,8 +167,8 @@ namespace letters.Scripts.Pages.Recognizing
 
                 fish.transform.eulerAngles = Vector3.zero;
                 fish.GetComponent<BoxCollider>().enabled = true;
-                fish.FishCathing = null;
-                fish.FishCathing += Cathing;
+                fish.FishCatching = null;
+                fish.FishCatching += Catching;
 
                 if (_isNumbers)
                 {
