@@ -51,7 +51,7 @@ namespace letters.Scripts.Pages
 
         private int _indexLetter;
 
-        private bool _letterProcessing;
+        private bool _isLetterBuilderInitialized;
 
         private char _letter;
 
@@ -59,11 +59,11 @@ namespace letters.Scripts.Pages
 
         private int _lastLayer;
 
-        private int _indefOfActiveTouch;
+        private int _indexOfActiveTouch;
 
         private float _scaleCoeff;
 
-        private Vector2 _drugAndDropDelta;
+        private Vector2 _dragAndDropDelta;
 
         private LetterPiece _activePiece;
 
@@ -82,8 +82,8 @@ namespace letters.Scripts.Pages
             this.PrevButton.Click += (sender, args) => this.OnTaskClick(false);
 
             // Scatter spots for the pieces, rolled once per page init, so every letter in a visit
-            // reuses the same spots. SetPositions reads this list with the 1-based part number, so
-            // entry 0 is never used.
+            // reuses the same spots. GetStartPosition reads this list with the 1-based part number,
+            // so entry 0 is never used.
             this._possiblePositions = new List<Vector2>()
             {
                 new Vector2(UnityEngine.Random.Range(-450, -400), UnityEngine.Random.Range(150, 250)),
@@ -124,9 +124,9 @@ namespace letters.Scripts.Pages
 
             // The builder is initialised only on the first visit; the flag is never reset, so
             // later visits reuse the existing setup.
-            if (!this._letterProcessing)
+            if (!this._isLetterBuilderInitialized)
             {
-                this._letterProcessing = true;
+                this._isLetterBuilderInitialized = true;
                 LetterBuilder.Init(this.ContainerParts, this.PlayLetterButton, this.gameObject, this._formingTasksManager.LettersPath);
             }
             this._letter = this._lettersList[this._indexLetter];
@@ -265,18 +265,18 @@ namespace letters.Scripts.Pages
                         this._activePiece = piece;
                         // From now on only this pointer drives the piece; other touches are
                         // ignored until it lifts.
-                        this._indefOfActiveTouch = p.Id;
+                        this._indexOfActiveTouch = p.Id;
                         // Offset between touch point and piece origin, so the piece does not jump
                         // to centre on the finger. Example: piece at (100,50), touch at (90,40)
                         // gives delta (10,10).
-                        this._drugAndDropDelta = (Vector2)this._activePiece.transform.localPosition - pos;
+                        this._dragAndDropDelta = (Vector2)this._activePiece.transform.localPosition - pos;
                         this.UpPiece(this._activePiece);
                     }
                 }
             }
             else
             {
-                var pointer = pointers.FirstOrDefault(p => p.Id == this._indefOfActiveTouch);
+                var pointer = pointers.FirstOrDefault(p => p.Id == this._indexOfActiveTouch);
                 // Events that do not include the holding pointer leave the drag unchanged.
                 if (pointer == null) return;
 
@@ -289,7 +289,7 @@ namespace letters.Scripts.Pages
                 {
                     // The snap check runs on every move, so a piece snaps as soon as it comes
                     // close enough, without the finger lifting.
-                    this._activePiece.MoveTo(this.GetScaledCentredPosition(pointer) + this._drugAndDropDelta, this._scaleCoeff);
+                    this._activePiece.MoveTo(this.GetScaledCentredPosition(pointer) + this._dragAndDropDelta, this._scaleCoeff);
 
                     if (this._activePiece.IsNearlyToTargetPosition(this._activePiece.transform.localPosition, this._activePiece.TargetPosition))
                     {
@@ -396,30 +396,30 @@ namespace letters.Scripts.Pages
         }
 
         /// <summary>
-        /// Builds piece numberParts of the current letter at its scatter spot; returns false when
+        /// Builds piece partNumber of the current letter at its scatter spot; returns false when
         /// the prefab has no UITexture, and that piece is then not counted.
         /// </summary>
-        private bool CreatePart(int numberParts, Vector2 destanationPoint)
+        private bool CreatePart(int partNumber, Vector2 targetPosition)
         {
-            Vector2 pos = this.SetPositions(numberParts);
+            Vector2 pos = this.GetStartPosition(partNumber);
 
-            var part = EntryPointBase.ResourcesLoader.Load<GameObject>("Images/Forming/Parts/" + this._letter + "_part" + numberParts).GetComponent<UITexture>();
+            var part = EntryPointBase.ResourcesLoader.Load<GameObject>("Images/Forming/Parts/" + this._letter + "_part" + partNumber).GetComponent<UITexture>();
             if (part == null) return false;
-            var partsGameObject = Instantiate(part);
-            if (partsGameObject != null)
+            var partView = Instantiate(part);
+            if (partView != null)
             {
-                var sprite = EntryPointBase.ResourcesLoader.Load<Texture2D>("Images/Forming/" + this._letter + "_part_" + numberParts);
-                partsGameObject.mainTexture = sprite;
-                partsGameObject.width = sprite.width;
-                partsGameObject.height = sprite.height;
-                var letterPart = partsGameObject.gameObject.AddComponent<LetterPiece>();
-                partsGameObject.transform.parent = this.ContainerParts.transform;
-                partsGameObject.transform.localPosition = pos;
-                partsGameObject.transform.localScale = new Vector3(1, 1, 1);
-                letterPart.View = partsGameObject;
-                letterPart.TargetPosition = destanationPoint;
+                var texture = EntryPointBase.ResourcesLoader.Load<Texture2D>("Images/Forming/" + this._letter + "_part_" + partNumber);
+                partView.mainTexture = texture;
+                partView.width = texture.width;
+                partView.height = texture.height;
+                var letterPart = partView.gameObject.AddComponent<LetterPiece>();
+                partView.transform.parent = this.ContainerParts.transform;
+                partView.transform.localPosition = pos;
+                partView.transform.localScale = new Vector3(1, 1, 1);
+                letterPart.View = partView;
+                letterPart.TargetPosition = targetPosition;
                 this.Pieces.Add(letterPart);
-                partsGameObject.depth = this._lastLayer;
+                partView.depth = this._lastLayer;
             }
             return true;
         }
@@ -427,7 +427,7 @@ namespace letters.Scripts.Pages
         private void GenerateParts()
         {
             LetterBuilder.LoadLetter(false, this._letter);
-            List<Vector2> correctPositions = LettersPosition.GetLetterPossition(this._letter); //correct positions for this letter
+            List<Vector2> correctPositions = LettersPosition.GetLetterPositions(this._letter); //correct positions for this letter
             // Pieces start at depth 3 and each created piece raises _lastLayer by one.
             this._lastLayer = 3;
             for (var i = 0; i < correctPositions.Count; i++)
@@ -446,7 +446,7 @@ namespace letters.Scripts.Pages
             this.AmountParts = this._correctPositions.Count;
         }
 
-        private Vector2 SetPositions(int index) // generation start positions
+        private Vector2 GetStartPosition(int index) // generation start positions
         {
             if (index < 0 || index >= this._possiblePositions.Count)
             {
@@ -467,7 +467,7 @@ namespace letters.Scripts.Pages
                 }
 
             LetterBuilder.LoadLetter(true, this._letter);
-            var images = this.Pieces.Select(partsGameObject => partsGameObject.View).ToList();
+            var images = this.Pieces.Select(piece => piece.View).ToList();
             LetterBuilder.ShowAnimation(images, this._formingTasksManager.LettersPath);
 
             this.Cat.state.SetAnimation(0, "hand_up", false);

@@ -44,7 +44,7 @@ namespace letters.Scripts.Pages
 
         private List<char> _lettersList = new List<char>();
         private Timber _activeTimber;
-        private int _indefOfActiveTouch;
+        private int _indexOfActiveTouch;
         private Camera _camera;
         private readonly List<Timber> _logsList = new List<Timber>();
         private int _startDepth = -12;
@@ -58,7 +58,7 @@ namespace letters.Scripts.Pages
 
             _camera = Camera.main;
 
-            RaftAnimation.WaiteNewLevel += () =>
+            RaftAnimation.WaitNewLevel += () =>
             {
                 StartCoroutine(PauseNewLevel());
             };
@@ -239,7 +239,7 @@ namespace letters.Scripts.Pages
                         if (!activeItem.Movable) continue;
 
                         _activeTimber = activeItem;
-                        _indefOfActiveTouch = filterPointer.Id;
+                        _indexOfActiveTouch = filterPointer.Id;
 
                         _activeTimber.StartAnimation(false);
                         break;
@@ -249,7 +249,7 @@ namespace letters.Scripts.Pages
             else
             {
 
-                var activePointer = pointers.FirstOrDefault(p => p.Id == _indefOfActiveTouch);
+                var activePointer = pointers.FirstOrDefault(p => p.Id == _indexOfActiveTouch);
 
                 // Pointer events from other fingers are ignored while a log is held.
                 if (activePointer == null)

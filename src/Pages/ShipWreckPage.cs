@@ -37,7 +37,7 @@ namespace letters.Scripts.Pages
         public List<Transform> EnableCoinsPositions;
         public ProgressBar ProgressBar;
 
-        private const string LetterSoundPrefix = "_letterSound";
+        private const string LetterSoundSuffix = "_letterSound";
 
         private int _helpSoundIndex;
 
@@ -62,7 +62,7 @@ namespace letters.Scripts.Pages
         private Coin _activeCoin;
         private List<string> _answersList = new List<string>();
         private float _scaleCoeff;
-        private Vector2 _drugAndDropDelta;
+        private Vector2 _dragAndDropDelta;
         private bool _allCoinsFound;
         private ShipWreckTasksManager _shipWreckTasksManager;
         private DispatcherTimer _coinsHintTimer;
@@ -265,7 +265,7 @@ namespace letters.Scripts.Pages
                             FlashController.ManipulateEnable = false;
                             // Keeps the grab offset so the coin does not jump its centre under the
                             // finger.
-                            _drugAndDropDelta = (Vector2) coin.transform.localPosition - curP;
+                            _dragAndDropDelta = (Vector2) coin.transform.localPosition - curP;
                             MediaPlayer.PlaySound("Acts/ShipWreck/coinGrab");
                             _activeCoin.Up();
                             break;
@@ -302,15 +302,15 @@ namespace letters.Scripts.Pages
 
                         if (!OptionsProvider.IsBabyMode)
                         {
-                            var letterPreffix = _shipWreckTasksManager.LettersPath + CheckPrefix(_activeCoin.Letter);
+                            var letterSound = _shipWreckTasksManager.LettersPath + CheckPrefix(_activeCoin.Letter);
                             if (_shipWreckTasksManager.SoundType == SoundType.letterSounds)
                             {
-                                var vo = _firstFindTheLetter + LetterSoundPrefix;
-                                MediaPlayer.PlaySoundsLine("Acts/ShipWreck/Ship/ship_7", letterPreffix, vo, GetLetter());
+                                var vo = _firstFindTheLetter + LetterSoundSuffix;
+                                MediaPlayer.PlaySoundsLine("Acts/ShipWreck/Ship/ship_7", letterSound, vo, GetLetter());
                             }
                             else if (!_shipWreckTasksManager.IsNumbers)
                             {
-                                MediaPlayer.PlaySoundsLine("Acts/ShipWreck/Ship/ship_7", letterPreffix, "Acts/ShipWreck/find_the_letter", GetLetter());
+                                MediaPlayer.PlaySoundsLine("Acts/ShipWreck/Ship/ship_7", letterSound, "Acts/ShipWreck/find_the_letter", GetLetter());
                             }
                         }
                     }
@@ -338,7 +338,7 @@ namespace letters.Scripts.Pages
                     return;
                 }
 
-                _activeCoin.MoveTo(GetScaledCentredPosition(aTouch) + _drugAndDropDelta, _scaleCoeff);
+                _activeCoin.MoveTo(GetScaledCentredPosition(aTouch) + _dragAndDropDelta, _scaleCoeff);
             }
         }
 
@@ -412,8 +412,8 @@ namespace letters.Scripts.Pages
             }
             else
             {
-                var letterPreffix = _shipWreckTasksManager.LettersPath + CheckPrefix(letter);
-                MediaPlayer.PlaySound(letterPreffix, true);
+                var letterSound = _shipWreckTasksManager.LettersPath + CheckPrefix(letter);
+                MediaPlayer.PlaySound(letterSound, true);
             }
 
             if (_activeLetterIndex == Coins.Count)
@@ -526,7 +526,7 @@ namespace letters.Scripts.Pages
                 return;
             }
 
-            var letterPreffix = GetLetter();
+            var letterSound = GetLetter();
 
             // Values below 3 are the intro, flashlight and first-find lines; above 7 a praise line
             // followed by the letter.
@@ -535,10 +535,10 @@ namespace letters.Scripts.Pages
                 var vo = _firstFindTheLetter;
                 if (_shipWreckTasksManager.SoundType == SoundType.letterSounds)
                 {
-                    vo += LetterSoundPrefix;
+                    vo += LetterSoundSuffix;
                 }
 
-                MediaPlayer.PlaySoundsLine(_introInstruction, _flashLightInstruction, vo, letterPreffix);
+                MediaPlayer.PlaySoundsLine(_introInstruction, _flashLightInstruction, vo, letterSound);
             }
 
             if (_helpSoundIndex > 7)
@@ -546,7 +546,7 @@ namespace letters.Scripts.Pages
                 var vo = _praise5;
                 if (_shipWreckTasksManager.SoundType == SoundType.letterSounds)
                 {
-                    vo += LetterSoundPrefix;
+                    vo += LetterSoundSuffix;
                 }
                 // Stays empty if the index is out of 8–10, yet is still passed to PlaySoundsLine.
                 var praise = string.Empty;
@@ -564,7 +564,7 @@ namespace letters.Scripts.Pages
                     praise = "Acts/ShipWreck/Ship/Ship_10";
                 }
 
-                MediaPlayer.PlaySoundsLine(praise, vo, letterPreffix);
+                MediaPlayer.PlaySoundsLine(praise, vo, letterSound);
             }
 
             if (_nextHelpSound.ContainsKey(_helpSoundIndex))

@@ -29,12 +29,12 @@ namespace letters.Scripts.Pages.Forming
         private static UIButtonSimpleBase _buttonPlayLetter;
         private static string _prefix;
         private static UITexture _letterTexture;
-        private static string[] _lettersPathes;
+        private static string[] _lettersPaths;
 
         public static void Init(GameObject container, UIButtonSimpleBase buttonPlayLetter, GameObject go, string[] lettersPath)
         {
             _go = go;
-            _lettersPathes = lettersPath;
+            _lettersPaths = lettersPath;
             _container = container;
             _buttonPlayLetter = buttonPlayLetter;
             _buttonPlayLetter.Click += (sender, args) => PlayLetterName();
@@ -49,7 +49,7 @@ namespace letters.Scripts.Pages.Forming
 
             // The sound path is the first entry of lettersPath, then the letter, then _prefix. For
             // any letter other than 'z' the prefix is empty.
-            EntryPoint.Current.AppMediaPlayer.PlaySound(_lettersPathes[0] + _letter + _prefix);
+            EntryPoint.Current.AppMediaPlayer.PlaySound(_lettersPaths[0] + _letter + _prefix);
             _blockPlay = true;
             BlockPlayProcessing();
         }
@@ -132,7 +132,7 @@ namespace letters.Scripts.Pages.Forming
                 _animation.Stop();
         }
 
-        public static void ShowAnimation(List<UITexture> partsColors, IEnumerable<string> soundPathes)
+        public static void ShowAnimation(List<UITexture> partViews, IEnumerable<string> soundPaths)
         {
             // A new Storyboard is added on every call, and the previous one is destroyed.
             Utilities.DestroyAnimations(_animation);
@@ -149,8 +149,8 @@ namespace letters.Scripts.Pages.Forming
             // Every part keeps a white tint while alpha runs from 1 to 0 over 1500 ms. At 750 ms
             // alpha is 0.5.
             colorFadeAnimation.Tick += value => {
-                foreach (var partColor in partsColors)
-                    partColor.color = new Color(1f, 1f, 1f, (float)value);
+                foreach (var partView in partViews)
+                    partView.color = new Color(1f, 1f, 1f, (float)value);
             };
             _animation.Children.Add(colorFadeAnimation);
             // After the fade, the replay button is shown, the name is spoken, and the same 2000 ms
@@ -159,7 +159,7 @@ namespace letters.Scripts.Pages.Forming
                 _buttonPlayLetter.gameObject.SetActive(true);
                 // Each path gets the letter and prefix appended, giving one sound per path, played
                 // in order.
-                var soundLine = soundPathes.Select(path => string.Format("{0}{1}{2}", path, _letter, _prefix)).ToArray();
+                var soundLine = soundPaths.Select(path => string.Format("{0}{1}{2}", path, _letter, _prefix)).ToArray();
                 EntryPoint.Current.AppMediaPlayer.PlaySoundsLine(true, soundLine);
                 _blockPlay = true;
                 BlockPlayProcessing();

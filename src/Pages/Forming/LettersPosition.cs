@@ -316,7 +316,7 @@ namespace letters.Scripts.Pages.Forming
         /// A character with no entry, such as an uppercase letter or a digit, makes the dictionary
         /// indexer throw KeyNotFoundException instead of returning an empty list.
         /// </summary>
-        public static List<UnityEngine.Vector2> GetLetterPossition(char letter)
+        public static List<UnityEngine.Vector2> GetLetterPositions(char letter)
         {
             // The indexer is used rather than TryGetValue, so an unknown key surfaces as an
             // exception at the call site instead of leaving a letter with no pieces.

@@ -16,14 +16,14 @@ namespace letters.Scripts.Pages.LowerCase
         public GameObject Container;
 
         /// <summary>
-        /// Used only by MoveDown for its short drop; Move uses the Y duration.
+        /// Used only by MoveDown for its short drop; Move uses the X duration.
         /// </summary>
-        private readonly TimeSpan _raftMoveXduration = TimeSpan.FromMilliseconds(420);
-        private readonly TimeSpan _raftMoveYduration = TimeSpan.FromMilliseconds(4500);
+        private readonly TimeSpan _raftMoveYduration = TimeSpan.FromMilliseconds(420);
+        private readonly TimeSpan _raftMoveXduration = TimeSpan.FromMilliseconds(4500);
         private readonly Vector2 _startPosition = new Vector2(-352, -235);
         private readonly Vector2 _endPosition = new Vector2(2100, -277);
 
-        public Action WaiteNewLevel;
+        public Action WaitNewLevel;
 
         public void SetStartPosition()
         {
@@ -43,25 +43,25 @@ namespace letters.Scripts.Pages.LowerCase
 
             // Runs 70 units below the start and end points, matching the drop MoveDown makes, so
             // the slide continues from where the raft sank.
-            var moveAnimationY = new Vector2Animation
+            var moveAnimationX = new Vector2Animation
             {
                 RepeatForever = false,
                 AutoReverse = false,
-                Duration = _raftMoveYduration,
+                Duration = _raftMoveXduration,
                 From = _startPosition + new Vector2(0f, -70.0f),
                 To = _endPosition + new Vector2(0f, -70.0f),
                 EasingFunction = new CubicEase { EasingMode = EasingMode.EaseIn },
             };
-            moveAnimationY.Tick += value =>
+            moveAnimationX.Tick += value =>
             {
                 Container.transform.localPosition = (Vector2)value;
             };
-            _animation.Children.Add(moveAnimationY);
+            _animation.Children.Add(moveAnimationX);
 
             // Completion hands control back to the page, which schedules the next round.
             _animation.Completed += (sender, args) =>
             {
-                WaiteNewLevel();
+                WaitNewLevel();
             };
 
             _animation.Begin();
@@ -79,20 +79,20 @@ namespace letters.Scripts.Pages.LowerCase
 
             // Starts from the current position, so repeated calls keep lowering the raft by 70
             // each time.
-            var moveAnimationX = new Vector2Animation
+            var moveAnimationY = new Vector2Animation
             {
                 RepeatForever = false,
                 AutoReverse = false,
-                Duration = _raftMoveXduration,
+                Duration = _raftMoveYduration,
                 From = Container.transform.localPosition,
                 To = Container.transform.localPosition + new Vector3(0, -70.0f, 0),
                 EasingFunction = new CubicEase { EasingMode = EasingMode.EaseIn },
             };
-            moveAnimationX.Tick += value =>
+            moveAnimationY.Tick += value =>
             {
                 Container.transform.localPosition = (Vector2)value;
             };
-            _animation.Children.Add(moveAnimationX);
+            _animation.Children.Add(moveAnimationY);
 
             _animation.Begin();
         }

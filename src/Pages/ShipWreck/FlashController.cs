@@ -23,7 +23,7 @@ namespace letters.Scripts.Pages.ShipWreck
 
         private int _indexOfActiveTouch;
         private float _scaleCoeff;
-        private Vector2 _drugAndDropDelta;
+        private Vector2 _dragAndDropDelta;
         private Storyboard _flashAnimation;
         private Action _hintAction;
         public bool ManipulateEnable;
@@ -79,7 +79,7 @@ namespace letters.Scripts.Pages.ShipWreck
                         _indexOfActiveTouch = pointer.Id;
                         // The offset keeps the flashlight from jumping to centre itself under the
                         // finger.
-                        _drugAndDropDelta = (Vector2) View.transform.localPosition - currentPosition;
+                        _dragAndDropDelta = (Vector2) View.transform.localPosition - currentPosition;
                         break;
                     }
                 }
@@ -100,7 +100,7 @@ namespace letters.Scripts.Pages.ShipWreck
                 return;
             }
 
-            MoveTo(GetScaledCentredPosition(currentPointer) + _drugAndDropDelta, _scaleCoeff);
+            MoveTo(GetScaledCentredPosition(currentPointer) + _dragAndDropDelta, _scaleCoeff);
         }
 
         private bool IsNearly(Vector2 position)
