@@ -35,7 +35,7 @@ namespace letters.Scripts
 
 			transform.localPosition = from;
 
-			var sunAnimationY = new DoubleAnimation
+			var animationY = new DoubleAnimation
 				{
 					RepeatForever = false,
 					AutoReverse = false,
@@ -49,7 +49,7 @@ namespace letters.Scripts
 				};
 			// DisplacementX is read on every tick, so a shared horizontal shift moves all rising
 			// bubbles at once.
-			sunAnimationY.Tick += value =>
+			animationY.Tick += value =>
 			{
 				transform.localPosition = new Vector3(transform.localPosition.x, (float)value, 0) + new Vector3(BubbleFactory.DisplacementX, 0, 0);
 			};
@@ -59,7 +59,7 @@ namespace letters.Scripts
 				AnimationShow = false;
 			};
 
-			_bubbleAnimation.Children.Add(sunAnimationY);
+			_bubbleAnimation.Children.Add(animationY);
 			_bubbleAnimation.Begin();
 		}
 	}

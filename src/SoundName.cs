@@ -42,7 +42,7 @@ namespace letters.Scripts
         public const string RewardsPage_Almostdone = "Acts/RewardsPage/Workshop_almostdone_";
         public const string RewardsPage_WorkshopIntro = "Acts/RewardsPage/workshop_intro";
         public const string RewardsPage_Workshop = "Acts/RewardsPage/Workshop_";
-        public const string RewardsPage_RaneMoving2 = "Acts/RewardsPage/Effects/crane_moving_2";
+        public const string RewardsPage_CraneMoving2 = "Acts/RewardsPage/Effects/crane_moving_2";
         public const string RewardsPage_BoatPartInstall = "Acts/RewardsPage/Effects/boat_part_install";
         public const string RewardsPage_WorkShopSameActivity = "Acts/RewardsPage/WorkShopSameActivity";
 

@@ -57,8 +57,7 @@ namespace letters.Scripts.Pages
         private RepeatHint _nextButtonHint;
         private Storyboard _backgroundAnimation;
         /// <summary>
-        /// Both of these constants look unused here. The background animation uses its own literal
-        /// 2000 ms.
+        /// DurationAnimation is unused here. The background animation uses its own literal 2000 ms.
         /// </summary>
         private const float DurationAnimation = 1000;
         private const float CoefficientShiftBg = 0.2f;
@@ -320,9 +319,9 @@ namespace letters.Scripts.Pages
             Letter = _lettersList[_letterIndex];
             // The letters slide half of a 2048-wide screen, scaled, in the direction opposite to
             // the step. For step 1 at scale 1 that is x = -1024.
-            var endPostition = new Vector3(2048 * -step / 2f * LettersController.transform.localScale.x,
+            var endPosition = new Vector3(2048 * -step / 2f * LettersController.transform.localScale.x,
                 LettersController.LettersStartPos.y, 0);
-            LettersController.CompleteAnimation(LettersController.LettersStartPos, endPostition);
+            LettersController.CompleteAnimation(LettersController.LettersStartPos, endPosition);
             StartUnderwaterAnimation(CoefficientShiftBg * step);
         }
 

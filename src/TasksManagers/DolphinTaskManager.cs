@@ -61,11 +61,11 @@ namespace letters.Scripts.TasksManagers
 
             // The odd letter is upper case in baby mode, otherwise upper or as given with even
             // chance.
-            var randomLieter = Random.Range(0, 2) == 0 && !options.IsBabyMode
+            var randomLetter = Random.Range(0, 2) == 0 && !options.IsBabyMode
                 ? letters[countPair - 1].ToString()
                 : letters[countPair - 1].ToString().ToUpper();
             
-            answers.Add(randomLieter);
+            answers.Add(randomLetter);
             return answers;
         }
         

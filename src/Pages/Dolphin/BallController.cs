@@ -75,7 +75,7 @@ namespace letters.Scripts.Pages.Dolphin
         /// Parent of ObjShift saved at Init, so the ball can be taken back off the dolphin bone
         /// when the sequence ends.
         /// </summary>
-        private Transform _cashedParent;
+        private Transform _cachedParent;
 
         private void OnDisable()
         {
@@ -88,7 +88,7 @@ namespace letters.Scripts.Pages.Dolphin
             _indexStep = 0;
             _goShift = ball.ObjShift;
             _goRotate = ball.ObjRotate;
-            _cashedParent = _goShift.transform.parent;
+            _cachedParent = _goShift.transform.parent;
             // _indexStep must be reset before NextStep, or a reused controller would start past
             // the end and finish at once.
             _ballPosition = correct ? BallPositions : BallPositionsIncorrect;
@@ -127,7 +127,7 @@ namespace letters.Scripts.Pages.Dolphin
             if (!phantomMoving)
                 ball.localPosition = startPosition;
 
-            var animationProgMove = new DoubleAnimation
+            var animationX = new DoubleAnimation
             {
                 RepeatForever = false,
                 AutoReverse = false,
@@ -139,7 +139,7 @@ namespace letters.Scripts.Pages.Dolphin
                     EasingMode = Assets.FenvilorLib.Unity3D.Animations.EasingFunction.EasingMode.EaseOut
                 }
             };
-            animationProgMove.Tick += delegate(object value)
+            animationX.Tick += delegate(object value)
             {
                 
                 if (!phantomMoving)
@@ -150,14 +150,14 @@ namespace letters.Scripts.Pages.Dolphin
             // The ball lands 20 units under the configured end Y. For example, EndPosition.y 100
             // gives a target of 80.
             const float modifyY = -20;
-            var deltaY = trick.EndPosition.y + modifyY;
+            var endY = trick.EndPosition.y + modifyY;
             var animationYDrop = new DoubleAnimation
             {
                 RepeatForever = false,
                 AutoReverse = false,
                 Duration = TimeSpan.FromMilliseconds(trick.Duration),
                 From = startPosition.y,
-                To = deltaY,
+                To = endY,
                 EasingFunction = new Assets.FenvilorLib.Unity3D.Animations.EasingFunction.CubicEase
                 {
                     EasingMode = animationTypeEasing
@@ -190,7 +190,7 @@ namespace letters.Scripts.Pages.Dolphin
                     _goRotate.transform.localEulerAngles = new Vector3(0, 0, (float)value);
             };
 
-            _storyboard.Children.Add(animationProgMove);
+            _storyboard.Children.Add(animationX);
             _storyboard.Children.Add(animationYDrop);
             _storyboard.Children.Add(animationRotation);
 
@@ -213,7 +213,7 @@ namespace letters.Scripts.Pages.Dolphin
                 {
                     // Undoes the reparenting done by OnBallReadyAction. The action is cleared, so
                     // the next Init cannot attach this ball again by accident.
-                    _goShift.transform.parent = _cashedParent;
+                    _goShift.transform.parent = _cachedParent;
                     OnBallReadyAction = null;
                     
                     // Gives a 1.5 s pause before the page unlocks taps.

@@ -56,9 +56,9 @@ namespace letters.Scripts.Pages.Dolphin
             SetWaterAnimation("water_yes", false);
         }
 
-        public void No(bool isNewQuetion)
+        public void No(bool isNewQuestion)
         {
-            if (isNewQuetion)
+            if (isNewQuestion)
             {
                 SetAnimation("no", false, Idle);
                 SetWaterAnimation("water_idle", false);
@@ -102,7 +102,7 @@ namespace letters.Scripts.Pages.Dolphin
 
         private void Dive(TrackEntry trackEntry)
         {
-            StartCoroutine(StartWithDalay(DiveDelay, () =>
+            StartCoroutine(StartWithDelay(DiveDelay, () =>
             {
                 DiveDelay = 0;
                 _mediaPlayer.PlaySound("Acts/Dolphin/Effects/dolphi_ emerge_from_water");
@@ -117,7 +117,7 @@ namespace letters.Scripts.Pages.Dolphin
             // task.
             SetAnimation("sail_away", false, Dive);
             SetWaterAnimation("water_sail_away", false);
-            StartCoroutine(StartWithDalay(3f, () =>
+            StartCoroutine(StartWithDelay(3f, () =>
             {
                 if (OnNewTask != null) 
                     OnNewTask();
@@ -132,14 +132,14 @@ namespace letters.Scripts.Pages.Dolphin
             SetWaterAnimation("water_trick", false);
             // The new task is requested 2 s after the trick starts, independent of when the trick
             // animation completes.
-            StartCoroutine(StartWithDalay(2f, () =>
+            StartCoroutine(StartWithDelay(2f, () =>
             {
                 if (OnNewTask != null) 
                     OnNewTask();
             }));
         }
 
-        private static IEnumerator StartWithDalay(float delay, Action action)
+        private static IEnumerator StartWithDelay(float delay, Action action)
         {
             yield return new WaitForSeconds(delay);
 

@@ -16,7 +16,7 @@ namespace letters.Scripts.Pages.Dolphin
 
         public NGUI.Scripts.UI.UISprite Front;
 
-        private DispatcherTimer _animationTime;
+        private DispatcherTimer _animationTimer;
 
         private const double Duration = 500;
 
@@ -35,25 +35,25 @@ namespace letters.Scripts.Pages.Dolphin
 
         private void OnDisable()
         {
-            if (_animationTime != null)
-                Destroy(_animationTime);
+            if (_animationTimer != null)
+                Destroy(_animationTimer);
 
-            _animationTime = null;
+            _animationTimer = null;
         }
 
         private void StartAnimation()
         {
-            if (_animationTime != null)
-                Destroy(_animationTime);
+            if (_animationTimer != null)
+                Destroy(_animationTimer);
 
-            _animationTime = gameObject.AddComponent<DispatcherTimer>();
-            _animationTime.IsLooped = true;
-            _animationTime.Interval = TimeSpan.FromMilliseconds(Duration);
-            _animationTime.Tick += (sender, args) =>
+            _animationTimer = gameObject.AddComponent<DispatcherTimer>();
+            _animationTimer.IsLooped = true;
+            _animationTimer.Interval = TimeSpan.FromMilliseconds(Duration);
+            _animationTimer.Tick += (sender, args) =>
             {
                 SetTexture();
             };
-            _animationTime.Begin();
+            _animationTimer.Begin();
         }
 
         private void SetTexture()

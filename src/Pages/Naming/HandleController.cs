@@ -80,7 +80,7 @@ namespace letters.Scripts.Pages.Naming
 			_animation = gameObject.AddComponent<Storyboard>();
 			_animation.IsDestroyOnStop = true;
 			var ghostTransform = GhostObject.transform;
-			var volumeAnimation = new DoubleAnimation
+			var rotationAnimation = new DoubleAnimation
 			{
 				Duration = TimeSpan.FromSeconds(ghost ? 1.4f : 1f),
 				// z / w undoes the normalising of the stored rotation, giving back the value the
@@ -99,7 +99,7 @@ namespace letters.Scripts.Pages.Naming
 				GhostTexture.enabled = false;
 				GhostTexture.alpha = 0;
 			}
-			volumeAnimation.Tick += value =>
+			rotationAnimation.Tick += value =>
 			{
 				if (!ghost)
 				{
@@ -124,7 +124,7 @@ namespace letters.Scripts.Pages.Naming
 				}
 				StopHint();
 			};
-			_animation.Children.Add(volumeAnimation);
+			_animation.Children.Add(rotationAnimation);
 			_animation.Begin();
 		    if (!ghost)
 		    {

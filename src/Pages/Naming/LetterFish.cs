@@ -40,14 +40,14 @@ namespace letters.Scripts.Pages.Naming
 		{
 			_storyboard = gameObject.AddComponent<Storyboard>();
 			_storyboard.IsDestroyOnStop = true;
-			var volumeAnimation = new Vector2Animation
+			var positionAnimation = new Vector2Animation
 			{
 				Duration = TimeSpan.FromSeconds(1.4),
 				From = from,
 				EasingFunction = new CubicEase { EasingMode = EasingFunction.EasingMode.EaseInOut },
 				To = to
 			};
-			volumeAnimation.Tick += value =>
+			positionAnimation.Tick += value =>
 			{
 				transform.localPosition = (Vector2) value;
 			};
@@ -55,7 +55,7 @@ namespace letters.Scripts.Pages.Naming
 			{
 				if (callback != null) callback();
 			};
-			_storyboard.Children.Add(volumeAnimation);
+			_storyboard.Children.Add(positionAnimation);
 			_storyboard.Begin();
 		}
 	}

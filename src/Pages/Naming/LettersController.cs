@@ -117,7 +117,7 @@ namespace letters.Scripts.Pages.Naming
                 SmallLetter.text = CurrentLetter.ToString();
                 Utilities.DestroyAnimations(_animationShift);
                 _animationShift = gameObject.AddComponent<Storyboard>();
-                var volumeAnimation = new Vector3Animation
+                var positionAnimation = new Vector3Animation
                 {
                     RepeatForever = false,
                     AutoReverse = false,
@@ -126,7 +126,7 @@ namespace letters.Scripts.Pages.Naming
                     To = to,
                     EasingFunction = new Linear() { EasingMode = EasingFunction.EasingMode.EaseIn }
                 };
-                volumeAnimation.Tick += value =>
+                positionAnimation.Tick += value =>
                 {
                     transform.localPosition = (Vector3)value;
                 };
@@ -135,7 +135,7 @@ namespace letters.Scripts.Pages.Naming
 					LettersAnimate=false;
                     if (OnLetterMoveComplete != null) OnLetterMoveComplete();
                 };
-                _animationShift.Children.Add(volumeAnimation);
+                _animationShift.Children.Add(positionAnimation);
                 _animationShift.Begin();
 		}
 
@@ -147,7 +147,7 @@ namespace letters.Scripts.Pages.Naming
 			Utilities.DestroyAnimations(_animationShift);
 			_animationShift = gameObject.AddComponent<Storyboard>();
 			LettersAnimate = true;
-			var volumeAnimation = new Vector3Animation
+			var positionAnimation = new Vector3Animation
 			{
 				RepeatForever = false,
 				AutoReverse = false,
@@ -156,7 +156,7 @@ namespace letters.Scripts.Pages.Naming
 				To = to,
 				EasingFunction = new Linear() {EasingMode = EasingFunction.EasingMode.EaseIn}
 			};
-			volumeAnimation.Tick += value =>
+			positionAnimation.Tick += value =>
 			{
 				transform.localPosition = (Vector3) value;
 			};
@@ -170,7 +170,7 @@ namespace letters.Scripts.Pages.Naming
 				// starts at x = -512 or 512.
 				StartAnimation(new Vector3(1024f * transform.localScale.x * direction, LettersStartPos.y, 0), LettersStartPos);
 			};
-			_animationShift.Children.Add(volumeAnimation);
+			_animationShift.Children.Add(positionAnimation);
 			_animationShift.Begin();
 
 		}
