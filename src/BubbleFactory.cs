@@ -21,7 +21,7 @@ namespace letters.Scripts
 		/// Grows to the tallest bubble sprite created, so spawn y keeps every bubble fully below
 		/// the bottom edge.
 		/// </summary>
-		private static float _bubleMaxSize = 192;
+		private static float _bubbleMaxSize = 192;
 		public static float DisplacementX = 0f; 
 		private static readonly List<Bubble> Bubbles = new List<Bubble>();
 		private static readonly List<AudioClip> AudioClipsBubbles = new List<AudioClip>(); 
@@ -138,7 +138,7 @@ namespace letters.Scripts
 					{
 						if (!Bubbles[random].AnimationShow)
 						{
-							var positionY = -_screenSize.y / 2 - _bubleMaxSize;
+							var positionY = -_screenSize.y / 2 - _bubbleMaxSize;
 							var posit = new Vector3(elementDisplacement, positionY, 0);
 							Bubbles[random].gameObject.SetActive(true);
 							Bubbles[random].Init(posit);
@@ -165,18 +165,18 @@ namespace letters.Scripts
 			// Integer Random.Range excludes the upper bound, so sprites bubbles_1 to bubbles_3 and
 			// clip index 0 or 1 are picked.
 			int random = Random.Range(1, 4);
-			float randomAudioSelect = Random.Range(0, 2);
-			AddedAudioSources(bubbleGo, (int)randomAudioSelect);
+			int randomAudioSelect = Random.Range(0, 2);
+			AddAudioSource(bubbleGo, randomAudioSelect);
 			bubbleSprite.spriteName = BubbleSpriteName + random;
 			SetSpriteSize(bubbleSprite);
 			bubbleSprite.depth = 1;
-			if (bubbleSprite.height > _bubleMaxSize)
-				_bubleMaxSize = bubbleSprite.height;
+			if (bubbleSprite.height > _bubbleMaxSize)
+				_bubbleMaxSize = bubbleSprite.height;
 			bubbleSprite.transform.localPosition = position;
 			Bubbles.Add(bubbleGo.AddComponent<Bubble>());
 		}
 
-		private static void AddedAudioSources(GameObject bubbleGo, int random)
+		private static void AddAudioSource(GameObject bubbleGo, int random)
 		{
 			AudioSource bubbleAudio = bubbleGo.AddComponent<AudioSource>();
 			bubbleAudio.volume = 0.03f;

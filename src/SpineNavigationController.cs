@@ -94,17 +94,16 @@ namespace letters.Scripts
             _nextPage.OnNavigatedTo(newPageArgs);
 
             var storyboard = currentPageGameObject.AddComponent<Storyboard>();
-            var duration = NavigationAnimationDuration;
-            var daLexa = new DoubleAnimation
+            var slideAnimation = new DoubleAnimation
             {
                 From = 0,
                 To = Screen.width,
-                Duration = duration
+                Duration = NavigationAnimationDuration
             };
             // Moves both pages together: at value v the current page sits at -v*dir and the next
             // at dir*(width - v). With width 1000 and v 400 they sit at -400 and 600, always one
             // screen apart.
-            daLexa.Tick += value =>
+            slideAnimation.Tick += value =>
             {
                 var position = currentPageGameObject.transform.localPosition;
                 position.x = -(float) value * (int) direction;
@@ -112,7 +111,7 @@ namespace letters.Scripts
                 nextPageGameObject.transform.localPosition = new Vector3((int) direction * (Screen.width - (float) value),
                     0);
             };
-            storyboard.Children.Add(daLexa);
+            storyboard.Children.Add(slideAnimation);
             storyboard.Completed += (sender, args) =>
             {
                 IsNavigationRan = false;

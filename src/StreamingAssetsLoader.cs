@@ -72,11 +72,11 @@ namespace letters.Scripts
             // A page with no rule has no bundles.
             var currentBundles = Rules.Find(x => x.Page == current)?.Bundles ?? new List<string>();
             var nextBundles = Rules.Find(x => x.Page == next)?.Bundles ?? new List<string>();
-            // Despite the name this is set difference: bundles of the current page not used by the
-            // next. Current {A,B}, next {B,C} unloads only A.
-            var intersection = currentBundles.Except(nextBundles);
+            // Bundles of the current page not used by the next. Current {A,B}, next {B,C} unloads
+            // only A.
+            var unusedBundles = currentBundles.Except(nextBundles);
 
-            foreach (var bundle in intersection)
+            foreach (var bundle in unusedBundles)
             {
                 _loader.UnloadBundle(bundle, false);
             }

@@ -393,12 +393,11 @@ namespace letters.Scripts.Pages
             }
             else if (!OptionsProvider.IsBabyMode)
             {
-                var l = _letter;
                 var soundName = "alphabet/";
                 // An uppercase letter plays the "upper" cue and anything else the "lower" cue.
                 // Characters without case count as upper.
-                soundName += l.ToUpper() == l ? "upper" : "lower";
-                string[] sounds = { soundName, "LettersNames/" + CheckPrefix(l.ToLower()) };
+                soundName += _letter.ToUpper() == _letter ? "upper" : "lower";
+                string[] sounds = { soundName, "LettersNames/" + CheckPrefix(_letter.ToLower()) };
                 MediaPlayer.PlaySoundsLine(sounds);
                 LockAndUnlockRepeatButton(sounds);
             }

@@ -45,7 +45,7 @@ namespace letters.Scripts.Pages
         /// Index is ShellImage - 1, so ShellImage must be 1 or 2. The x is mirrored when the word
         /// comes from the other side.
         /// </summary>
-        private readonly List<Vector3> _сontainerLettersPosition;
+        private readonly List<Vector3> _containerLettersPosition;
         private int _letterSetCounter;
         private int _progressBarCounter;
         private RepeatHint _repeatHint;
@@ -64,7 +64,7 @@ namespace letters.Scripts.Pages
             _letters = new List<char>();
             _answer = new List<GameObject>();
             _labelList = new List<UILabel>();
-            _сontainerLettersPosition = new List<Vector3>
+            _containerLettersPosition = new List<Vector3>
             {
                 new Vector3(-220, -185, 0),
                 new Vector3(-410, -150, 0)
@@ -214,11 +214,9 @@ namespace letters.Scripts.Pages
 
         private void ShowRewardOrNextWord()
         {
-            var progress = _amountCorrectAnswer;
-
             // On a finished set the counter resets and play goes on without a reward, since there
             // is nothing left to save.
-            if (progress >= NeedToReward)
+            if (_amountCorrectAnswer >= NeedToReward)
             {
                 _amountCorrectAnswer = 0;
 
@@ -241,7 +239,7 @@ namespace letters.Scripts.Pages
             Animations.AnimationLettersCompleted = false;
             // LoadCat has to run first, because it sets ShellImage and that picks the container
             // position.
-            var pos = _сontainerLettersPosition[Animations.ShellImage - 1];
+            var pos = _containerLettersPosition[Animations.ShellImage - 1];
             Animations.ContainerLetters.transform.localPosition = _wordDirection == 1 ? new Vector3(-pos.x, pos.y, 0) : pos;
             // Direction alternates on each word, -1 then 1 and so on. The word starts one screen
             // width off on that side.
@@ -258,7 +256,7 @@ namespace letters.Scripts.Pages
 
             Debug.Log("# Find letter: " + _question);
 
-            WordWeightOrganization();
+            CreateWordLetters();
         }
 
         /// <summary>
@@ -317,7 +315,7 @@ namespace letters.Scripts.Pages
             return word.Contains(char.ToUpper(currentLetter)) && word.Contains(char.ToLower(currentLetter));
         }
 
-        private void WordWeightOrganization()
+        private void CreateWordLetters()
         {
             var containerWidth = 0f;
             var previousLetterWidth = 0f;

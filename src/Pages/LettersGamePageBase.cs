@@ -94,16 +94,14 @@ namespace letters.Scripts.Pages
             }
 
             // On an unfinished set outside baby mode, this records whether the activity was
-            // already opened. Otherwise the ship progress is stored: the minus one and the plus
-            // one cancel out, so the same value is saved back.
+            // already opened. Otherwise the ship progress is saved back unchanged.
             if (!OptionsProvider.GetlettersSetProgress(OptionsProvider.CurrentLettersSet) && !OptionsProvider.IsBabyMode)
             {
                 OptionsProvider.IsSameActivity = OptionsProvider.CurrentOpenActivity >= activityIndex;
             }
             else
             {
-                var shipProgress = OptionsProvider.GetShipProgress(OptionsProvider.CurrentLettersSet) - 1;
-                shipProgress++;
+                var shipProgress = OptionsProvider.GetShipProgress(OptionsProvider.CurrentLettersSet);
                 OptionsProvider.IsSameActivity = false;
                 OptionsProvider.SaveShipProgress(OptionsProvider.CurrentLettersSet, shipProgress);
             }

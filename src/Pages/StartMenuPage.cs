@@ -126,7 +126,7 @@ namespace letters.Scripts.Pages
                 FullVersionButton.SetActive(false);
                 MoreGames.SetActive(false);
             }
-            else if (!(EntryPointBase.Current as Application).Passed3Hours)
+            else if (!_application.Passed3Hours)
             {
                 RateUsButton.gameObject.SetActive(false);
                 NextStepButton.gameObject.SetActive(false);

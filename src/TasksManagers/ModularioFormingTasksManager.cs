@@ -27,9 +27,9 @@ namespace letters.Scripts.TasksManagers
         /// </summary>
         public override List<char> GetLettersList()
         {
-            var positions = new List<char>();
-            positions.Add((char) Letter);
-            return positions;
+            var letters = new List<char>();
+            letters.Add((char) Letter);
+            return letters;
         }
 
         /// <summary>

@@ -26,8 +26,7 @@ namespace letters.Scripts.TasksManagers
         /// </summary>
         public override List<char> GetLettersList()
         {
-            var positions = new List<char> {Letter};
-            return positions;
+            return new List<char> {Letter};
         }
 
         /// <summary>

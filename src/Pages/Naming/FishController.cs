@@ -38,25 +38,25 @@ namespace letters.Scripts.Pages.Naming
             }
             // 1 keeps the sprite unflipped and swims from the mirrored x to FishPosition; -1 flips
             // it and swims the other way.
-            int isLeftDirection = Random.Range(0, 2) == 1 ? 1 : -1;
+            int direction = Random.Range(0, 2) == 1 ? 1 : -1;
             _fish = Fishes.GetRandomItem();
             // Scale is a third of the prefab size, mirrored on x by the direction sign, e.g.
             // (-0.333, 0.333, 0.333).
-            _fish.transform.localScale = new Vector3(isLeftDirection, 1, 1) / 3 * 1;
+            _fish.transform.localScale = new Vector3(direction, 1, 1) / 3;
             _fish.SetActive(true);
             var startPosition = new Vector3(-FishPosition.localPosition.x, FishPosition.localPosition.y, 0);
             var targetPosition = new Vector3(FishPosition.localPosition.x, FishPosition.localPosition.y, 0);
             // A new Fish component is added on every pass, so a reused fish object gathers one per
             // trip.
             var fish = _fish.AddComponent<Fish>();
-            var duration = 1 / 3f;
-            if (isLeftDirection == 1)
+            var displacementCoeff = 1 / 3f;
+            if (direction == 1)
             {
-                fish.Init(startPosition, targetPosition, 1, duration);
+                fish.Init(startPosition, targetPosition, 1, displacementCoeff);
             }
             else
             {
-                fish.Init(targetPosition, startPosition, 1, duration);
+                fish.Init(targetPosition, startPosition, 1, displacementCoeff);
             }
             // Re-entering CreateFish on completion is what keeps the loop going.
             fish.AnimationCompleted += (sender, args) => CreateFish();

@@ -29,7 +29,7 @@ namespace letters.Scripts.Pages.Naming
 		/// <summary>
 		/// Matches the eight water frames loaded in InitPreloader, numbered 1 to 8.
 		/// </summary>
-		private const int AmountSpriteWatter = 8;
+		private const int AmountSpriteWater = 8;
 		private const double Duration = 5000;
 
 		private int _waterIndex;
@@ -64,7 +64,7 @@ namespace letters.Scripts.Pages.Naming
 			CreateBackground();
 			StartCoroutine(StartEyesAnimation());
 			// Loads frames 1..8 into indices 0..7; frame 1 is shown at once.
-			for (var i = 1; i < 9; i++)
+			for (var i = 1; i <= AmountSpriteWater; i++)
 			{
 		        var texture = EntryPointBase.ResourcesLoader.Load<Texture>("Images/Bg/NamingPreloadWater/activity_1_water_" + i);
 				_waterTextures.Add(texture);
@@ -78,7 +78,7 @@ namespace letters.Scripts.Pages.Naming
 		/// </summary>
 		public void ShowPreloader()
 		{
-		    StartCoroutine(StartWatterAnimation());
+		    StartCoroutine(StartWaterAnimation());
 			// Once the index passes the last waypoint, the intro ends and the activity loads.
 			if (_waterIndex > 8 || _waterIndex >= _animationPosition.Count)
 			{
@@ -145,7 +145,7 @@ namespace letters.Scripts.Pages.Naming
 			}
 		}
 
-		private IEnumerator StartWatterAnimation()
+		private IEnumerator StartWaterAnimation()
 		{
 			// Increments before the first yield, so ShowPreloader's index checks see the new value
 			// in the same call.
@@ -165,7 +165,7 @@ namespace letters.Scripts.Pages.Naming
 			if (_animationPosition.Count <= _waterIndex || _waterIndex < 1) return;
 			Utilities.DestroyAnimations(_animation);
 			_animation = gameObject.AddComponent<Storyboard>();
-			var volumeAnimation = new Vector3Animation
+			var positionAnimation = new Vector3Animation
 			{
 				RepeatForever = false,
 				AutoReverse = false,
@@ -174,11 +174,11 @@ namespace letters.Scripts.Pages.Naming
 				To = _animationPosition[_waterIndex],
 				EasingFunction = new FenvilorLib.Unity3D.Animations.EasingFunction.CurveEase {Curve = SubmarineCurve }
 			};
-			volumeAnimation.Tick += value =>
+			positionAnimation.Tick += value =>
 			{
 				Boat.transform.localPosition = (Vector3)value;
 			};
-			_animation.Children.Add(volumeAnimation);
+			_animation.Children.Add(positionAnimation);
 			// Completion loops back into ShowPreloader to move to the next leg or finish.
 			_animation.Completed += (sender, args)=> ShowPreloader();
 			_animation.Begin();

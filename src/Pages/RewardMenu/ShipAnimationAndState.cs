@@ -73,7 +73,7 @@ namespace letters.Scripts.Pages.RewardMenu
 
             _ship.transform.parent = transform;
             _ship.transform.localScale = Prefab.transform.localScale;
-            _ship.transform.transform.localPosition = Vector3.zero;
+            _ship.transform.localPosition = Vector3.zero;
             // CreateShip always resets the holder to StartPosition. ShipShow moves it afterwards,
             // so it is the caller's job to override this.
             gameObject.transform.localPosition = StartPosition;
