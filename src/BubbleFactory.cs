@@ -139,9 +139,9 @@ namespace letters.Scripts
 						if (!Bubbles[random].AnimationShow)
 						{
 							var positionY = -_screenSize.y / 2 - _bubbleMaxSize;
-							var posit = new Vector3(elementDisplacement, positionY, 0);
+							var position = new Vector3(elementDisplacement, positionY, 0);
 							Bubbles[random].gameObject.SetActive(true);
-							Bubbles[random].Init(posit);
+							Bubbles[random].Init(position);
 							break;
 						}
 						random++;
