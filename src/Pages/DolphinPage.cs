@@ -388,7 +388,7 @@ namespace letters.Scripts.Pages
             if (_dolphinTaskManager.IsNumbers)
             {
                 var numberSound = "NumbersNames/en_" + _letter;
-                MediaPlayer.PlaySoundsLine("NumbersNames/en_" + _letter);
+                MediaPlayer.PlaySoundsLine(numberSound);
                 LockAndUnlockRepeatButton(new[] { numberSound });
             }
             else if (!OptionsProvider.IsBabyMode)

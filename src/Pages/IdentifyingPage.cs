@@ -356,7 +356,7 @@ namespace letters.Scripts.Pages
 
             for (var i = 0; i < _amountLetters; i++)
             {
-                _labelList.Add((UILabel)Instantiate(Letter));
+                _labelList.Add(Instantiate(Letter));
                 var letter = _labelList[i];
                 letter.transform.parent = Animations.ContainerLetters.transform;
                 letter.transform.localScale = Letter.transform.localScale;

@@ -88,8 +88,7 @@ namespace letters.Scripts.Pages
         {
             base.InitPage();
 
-            var go = CatchButton.gameObject;
-            UIEventListener.Get(go).onPress = OnCatchButtonClick;
+            UIEventListener.Get(CatchButton.gameObject).onPress = OnCatchButtonClick;
             GameField.Click += GameFieldClick;
         }
 

@@ -23,10 +23,10 @@ namespace letters.Scripts.Pages.Recognizing
                 Utilities.DestroyAnimations(BoatShiftAnimation);
             }
 
-            var startPosition = new Vector3(850, boat.transform.localPosition.y, 0);
-            var endPosition = new Vector3(0, boat.transform.localPosition.y, 0);
+            var startPosition = new Vector3(850, boat.localPosition.y, 0);
+            var endPosition = new Vector3(0, boat.localPosition.y, 0);
 
-            boat.transform.localPosition = startPosition;
+            boat.localPosition = startPosition;
             boat.gameObject.SetActive(true);
 
             BoatAnimation(startPosition, endPosition, boat, go);

@@ -83,7 +83,6 @@ namespace letters.Scripts.Pages.Recognizing
 
         private void GeneratorFishes()
         {
-            var span = TimeSpan.FromMilliseconds(200);
             if (TimerFishes != null)
             {
                 // Only one generator timer runs at a time, so calling Init again restarts spawning
@@ -91,7 +90,7 @@ namespace letters.Scripts.Pages.Recognizing
                 Destroy(TimerFishes);
             }
             TimerFishes = gameObject.AddComponent<DispatcherTimer>();
-            TimerFishes.Interval = span;
+            TimerFishes.Interval = TimeSpan.FromMilliseconds(200);
             TimerFishes.IsLooped = true;
             TimerFishes.Tick += delegate
             {

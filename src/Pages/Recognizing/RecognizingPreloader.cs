@@ -16,7 +16,7 @@ namespace letters.Scripts.Pages.Recognizing
         public void Init()
         {
             ((Application) EntryPointBase.Current).AppMediaPlayer.PlaySeaSound();
-            Boat.localPosition = new Vector3(1600, Boat.gameObject.transform.localPosition.y, 0);
+            Boat.localPosition = new Vector3(1600, Boat.localPosition.y, 0);
             InitTexture(Background, "Images/BG/sea", depth: 15);
         }
 

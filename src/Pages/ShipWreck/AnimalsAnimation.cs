@@ -187,7 +187,7 @@ namespace letters.Scripts.Pages.ShipWreck
             animation.Tick += (value) =>
             {
                 // Keeps current y so only x is animated between 400 and 600.
-                Crab.localPosition = new Vector3((float) value, this.Crab.transform.localPosition.y);
+                Crab.localPosition = new Vector3((float) value, Crab.localPosition.y);
             };
 
             _crabAnimation.Children.Add(animation);
