@@ -160,8 +160,8 @@ namespace letters.Scripts.Pages.Recognizing
                 if (_prevLetter == selectingLetter) // Следим, чтобы буквы не повторялись
                 {
                     // Find returns null when every letter in the list equals the previous one.
-                    var lastLetter = _lettersGameList.Find(s => s != _prevLetter);
-                    selectingLetter = lastLetter;
+                    var otherLetter = _lettersGameList.Find(s => s != _prevLetter);
+                    selectingLetter = otherLetter;
                 }
 
                 fish.transform.eulerAngles = Vector3.zero;

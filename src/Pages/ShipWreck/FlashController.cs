@@ -105,13 +105,13 @@ namespace letters.Scripts.Pages.ShipWreck
 
         private bool IsNearly(Vector2 position)
         {
-            var coin = View.transform.localPosition;
+            var flash = View.transform.localPosition;
             var heightOver2 = View.height * 0.5f;
             var widthOver2 = View.width * 0.5f;
-            var minX = coin.x - widthOver2;
-            var minY = coin.y - heightOver2;
-            var maxX = coin.x + widthOver2;
-            var maxY = coin.y + heightOver2;
+            var minX = flash.x - widthOver2;
+            var minY = flash.y - heightOver2;
+            var maxX = flash.x + widthOver2;
+            var maxY = flash.y + heightOver2;
 
             return (minX < position.x
                 && minY < position.y

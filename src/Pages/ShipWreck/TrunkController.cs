@@ -19,14 +19,14 @@ namespace letters.Scripts.Pages.ShipWreck
         /// </summary>
         public bool IsNearly(Transform coin)
         {
-            var minX = transform.localPosition.x;
-            var minY = transform.localPosition.y;
+            var trunkX = transform.localPosition.x;
+            var trunkY = transform.localPosition.y;
             var position = coin.localPosition;
 
-            return position.x > minX - 2048 &&
-                   position.x < minX + 2048 &&
-                   position.y > minY - 400 &&
-                   position.y < minY + 200;
+            return position.x > trunkX - 2048 &&
+                   position.x < trunkX + 2048 &&
+                   position.y > trunkY - 400 &&
+                   position.y < trunkY + 200;
         }
 
     }
