@@ -27,9 +27,7 @@ namespace letters.Scripts.TasksManagers
         /// </summary>
         public override List<char> GetLettersList()
         {
-            var letters = new List<char>();
-            letters.Add((char) Letter);
-            return letters;
+            return new List<char> {(char) Letter};
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace letters.Scripts.Pages.Naming
 		{
 		    StartCoroutine(StartWaterAnimation());
 			// Once the index passes the last waypoint, the intro ends and the activity loads.
-			if (_waterIndex > AmountSpriteWater || _waterIndex >= _animationPosition.Count)
+			if (_waterIndex > 8 || _waterIndex >= _animationPosition.Count)
 			{
 				if (_animation != null)
 				{

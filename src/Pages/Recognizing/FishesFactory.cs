@@ -160,8 +160,7 @@ namespace letters.Scripts.Pages.Recognizing
                 if (_prevLetter == selectingLetter) // Следим, чтобы буквы не повторялись
                 {
                     // Find returns null when every letter in the list equals the previous one.
-                    var otherLetter = _lettersGameList.Find(s => s != _prevLetter);
-                    selectingLetter = otherLetter;
+                    selectingLetter = _lettersGameList.Find(s => s != _prevLetter);
                 }
 
                 fish.transform.eulerAngles = Vector3.zero;
